@@ -6,29 +6,9 @@ using AgentService.Platform;
 namespace AgentService.Interop
 {
     /// <summary>
-    /// Defines the possible states of a Platform / JadeSharp channel
+    /// Platform channel error handler delegate.
     /// </summary>
-    public enum ChannelState : int 
-    { 
-        /// <summary>
-        /// Single-bit flags, so states can be tested with masks.
-        /// </summary>
-        Connecting = 0x01, 
-        Authenticating = 0x02, 
-        Authenticated = 0x04, 
-        SynchronizingOntologies = 0x08, 
-        InitializingFrontEnds = 0x10, 
-        Ready = 0x20,
-        ErrorConnecting = 0x40,
-        ErrorAuthenticating = 0x80,
-        InconsistentOntology = 0x100,
-        Disconnected = 0x200,
-        /// <summary>
-        /// 0x1E0 is the sum of ErrorConnecting, ErrorAuthenticating, InconsistentOntology and
-        /// Disconnected. Testing for any error is therefore an AND with this mask.
-        /// </summary>
-        Error = 0x1E0
-    };
+    public delegate void PlatformChannelDelegate(object sender, PlatformChannelEventArgs args);
 
     /// <summary>
     /// Represents a TCP address (IP + port tuple)
@@ -145,7 +125,12 @@ namespace AgentService.Interop
         /// <summary>
         /// Gets the current channel state
         /// </summary>
-        ChannelState State { get; }
+        ChannelState State
+        {
+            // State is a flags value. Compare it against composites such as Activating or Error
+            // with a bitwise test, not with equality.
+            get;
+        }
 
         /// <summary>
         /// Gets the Platform Controller object

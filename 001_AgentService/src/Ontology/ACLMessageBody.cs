@@ -217,9 +217,8 @@ namespace AgentService.Ontology
             {
                 Add("content", "");
                 Reset();
-                // Stores the code's digits, so INFORM gives "7", not "INFORM".
-                // GetPerformativeInteger maps only names, so it returns -1 for "7".
-                this.performative = performative.ToString();
+                // Stores the name, so INFORM gives "INFORM", which GetPerformativeInteger maps back.
+                this.performative = GetPerfomativeString(performative);
 
             }
             catch (Exception e)

@@ -9,6 +9,7 @@ namespace AgentService.Ontology
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using Action = AgentService.Ontology.SL0.Action;
 
     [Serializable]
     public class BasicOntology : Ontology
@@ -251,7 +252,7 @@ namespace AgentService.Ontology
             }
         }
 
-        public new ObjectSchema GetSchema(string name)
+        public override ObjectSchema GetSchema(string name)
         {
             try
             {

@@ -156,7 +156,7 @@ namespace AgentService.Ontology
             }
         }
 
-        public ObjectSchema GetSchema(string name)
+        public virtual ObjectSchema GetSchema(string name)
         {
             ObjectSchema schema;
             try

@@ -102,48 +102,46 @@ namespace AgentService.Ontology
 
 			foreach(ObjectSchema os in onto.Elements.Values)
 			{
-				// Lowercased type names serve as keys into onto.Classes. Every schema needs an
-				// entry under that lowercased name, or the lookup fails.
+				// Lowercased type names serve as keys into onto.Classes; a schema added without a
+				// class gets a null Class.
 				string currentType = os.GetTypeName().ToLower();
 				if(os is ConceptSchema)
 				{
-					// Records the runtime type of the object stored in Classes, not the schema's
-					// type.
-					this.concepts.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.concepts.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}
 				if(os is AgentActionSchema)
 				{
-					this.agentActions.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.agentActions.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}				
 				if(os is AggregateSchema)
 				{
-					this.aggregates.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.aggregates.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}
 				if(os is IRESchema)
 				{
-					this.ires.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.ires.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}
 				if(os is PredicateSchema)
 				{
-					this.predicates.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.predicates.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}
 				if(os is PrimitiveSchema)
 				{
-					this.primitives.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.primitives.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}
 				if(os is TermSchema)
 				{
-					this.terms.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.terms.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}
 				if(os is VariableSchema)
 				{
-					this.variables.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.variables.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}
 				// Agent actions and IREs always join the contents list, even when they are not
 				// ContentElementSchema.
 				if(((os is ContentElementSchema)) || ((os is AgentActionSchema)) || ((os is IRESchema)) )
 				{
-					this.contents.Add(new EntityDescriptor(currentType,onto.Classes[currentType].GetType(),os));
+					this.contents.Add(new EntityDescriptor(currentType,(Type)onto.Classes[currentType],os));
 				}
 
 			}

@@ -113,6 +113,7 @@ namespace AgentService.Interop.Implementation
                 return;
             }
 
+            state = ChannelState.Disconnected;
             if (bNotifyBinder)
             {
                 binder.SignalClose(this);

@@ -704,12 +704,8 @@ namespace AgentService.Ontology.Schema
 
                 foreach (string slotName in slotNames)
                 {
-                    // Dashes in schema slot names are turned into underscores before lookup, so
-                    // the object must store its slots under the underscore form.
-                    AbsObject val = abs.GetAbsObject(slotName.Replace("-", "_"));
-                    // The converted name is also used for the own-slot lookup, so a slot declared
-                    // with a dash is not found in this schema and falls through to the parents.
-                    Validate(slotName.Replace("-", "_"), val, onto);
+                    AbsObject val = abs.GetAbsObject(slotName);
+                    Validate(slotName, val, onto);
                 }
 			}
 			catch (System.Exception e)

@@ -1,7 +1,6 @@
 using System;
 using AgentService.Ontology.Schema;
 using AgentService.Ontology.Schema.Abstract;
-using AgentService.Ontology.Schema.Content;
 
 namespace AgentService.Ontology.Validation
 {

@@ -269,7 +269,7 @@ namespace AgentService.Platform.AMS
                 items[i] = null;
             }
             this.size = 0;
-            this.index = 0;
+            this.index = -1;
         }
 
 		/// <summary>

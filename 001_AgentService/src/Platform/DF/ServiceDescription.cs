@@ -27,21 +27,21 @@ namespace AgentService.Platform.DF
 		public string Name
 		{
 			get { return name; }
-			set { name = value; }
+			set { name = value; makeCachedName(); }
 		}
 
 		[DataMember]
 		public string Type
 		{
 			get { return type; }
-			set { type = value; }
+			set { type = value; makeCachedName(); }
 		}
 
 		[DataMember]
 		public int SubType
 		{
 			get { return subType; }
-			set { subType = value; }
+			set { subType = value; makeCachedName(); }
 		}
 
 		[DataMember]
@@ -113,6 +113,7 @@ namespace AgentService.Platform.DF
 			this.languages = new List<string>();
 			this.properties = new List<string>();
 			this.bPublish = bPublish;
+			makeCachedName();
 		}
 
 		public ServiceDescription(string name, string type)
@@ -129,6 +130,7 @@ namespace AgentService.Platform.DF
 			this.languages = new List<string>();
 			this.properties = new List<string>();
 			this.bPublish = true;
+			makeCachedName();
 		}
 		
 		#endregion

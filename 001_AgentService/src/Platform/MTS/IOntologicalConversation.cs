@@ -2,7 +2,6 @@ using System;
 using AgentService.Platform.AMS;
 using AgentService.Ontology;
 using AgentService.Ontology.Interfaces;
-using AgentService.Ontology.Schema.Normal;
 
 namespace AgentService.Platform.MTS
 {

@@ -115,13 +115,12 @@ namespace AgentService.Ontology.Schema.Abstract {
     }
 
     /// <summary>
-    /// Performative is parsed as a base-10 integer. For example, "3" maps to the name that
-    /// GetPerfomativeString gives for 3. Text that is not a number, or a null Content, ends up as a
-    /// ValidationException.
+    /// Performative is read as a name, case-insensitively; an unknown name becomes NOT-UNDERSTOOD.
+    /// A null Performative or Content ends up as a ValidationException.
     /// </summary>
     public static AbsAgentAction ExternaliseACLMessageBody(ACLMessageBody obj, Ontology onto) {
       try {
-        AbsAgentAction abs = new AbsAgentAction( ACLMessageBody.GetPerfomativeString(Convert.ToInt32(obj.Performative,10)) );
+        AbsAgentAction abs = new AbsAgentAction( ACLMessageBody.GetPerfomativeString(ACLMessageBody.GetPerformativeInteger(obj.Performative)) );
         abs.SetAttribute( BasicOntology.aclmsg_sender, obj.Sender );
         abs.SetAttribute( BasicOntology.aclmsg_reply_to, obj.Reply_to );
         abs.SetAttribute( BasicOntology.aclmsg_receivers, obj.Receivers );

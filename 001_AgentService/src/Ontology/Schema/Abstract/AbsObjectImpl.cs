@@ -121,11 +121,10 @@ namespace AgentService.Ontology.Schema.Abstract
 			{
 				string[] names = new string[Size()];
 				int i = 0;
-                foreach (AbsObject val in elements.Values)
+                foreach (string name in elements.Keys)
                 {
-                    // The array holds each value's ToString output, not the slot keys, and its
-                    // order follows the hashtable, which is not stable.
-                    names[i++] = val.ToString();
+                    // The order follows the hashtable, which is not stable.
+                    names[i++] = name;
                 }
 				return names;
 			}

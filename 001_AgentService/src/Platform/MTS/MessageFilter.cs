@@ -1,0 +1,9 @@
+namespace AgentService.Platform.MTS
+{
+	/// <summary>
+	/// Selects messages out of an agent's message pile.
+	/// </summary>
+	public class MessageFilter
+	{
+	}
+}

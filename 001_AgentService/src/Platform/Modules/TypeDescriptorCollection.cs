@@ -1,0 +1,58 @@
+using System;
+
+namespace AgentService.Platform.Modules
+{
+	/// <summary>
+	/// Array-backed list of TypeDescriptor, in the shape of the other platform collections.
+	/// </summary>
+	[Serializable]
+	public class TypeDescriptorCollection
+	{
+		static readonly int InitialDimension=10;
+		private TypeDescriptor[] items;
+		private int incFactor=2;
+		private int size = 0;
+
+		public TypeDescriptorCollection()
+		{
+			this.items = new TypeDescriptor[InitialDimension];
+		}
+
+		public TypeDescriptorCollection(int initialDimension)
+		{
+			if (initialDimension > 0)
+				this.items = new TypeDescriptor[initialDimension];
+			else
+				this.items = new TypeDescriptor[InitialDimension];
+		}
+
+		public TypeDescriptorCollection(int initialDimension, int incFactor)
+			: this(initialDimension)
+		{
+			if (incFactor > 0)
+				this.incFactor = incFactor;
+		}
+
+		public TypeDescriptor this[int index] 
+		{
+			get 
+			{
+				if (index >= this.size)
+					throw new IndexOutOfRangeException(String.Format("index {0} is greater or equal than the collection Size [{1}]", index, this.size));
+
+				return items[index];
+			}
+
+			set 
+			{
+				if (index >= this.size)
+					throw new IndexOutOfRangeException(String.Format("index {0} is greater or equal than the collection Size [{1}]", index, this.size));
+
+				if (value == null)
+					throw new NullReferenceException("Cannot insert a null item into the collection");
+
+				this.items[index] = value;
+			}
+		}
+	}
+}
