@@ -88,7 +88,7 @@ namespace fenvitor.VSVisioEditor
             // Define the tasks required to create a toolbox item:
             //      1. Create a bitmap icon to install as the item's icon (and passed back by QueryDataObject)
             string apath = System.Windows.Forms.Application.StartupPath;
-            System.Drawing.Bitmap toolboxBitmap = new System.Drawing.Bitmap(apath + "\\Agent.bmp");
+            System.Drawing.Bitmap toolboxBitmap = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "Agent.bmp"));
             IntPtr hIcon = toolboxBitmap.GetHicon();
 
             //      2. Create the toolbox item info
@@ -97,7 +97,7 @@ namespace fenvitor.VSVisioEditor
 
             // This path is relative, so it resolves against the process's current directory rather
             // than StartupPath like the bitmap above.
-            System.Drawing.Bitmap bmpAgent = new System.Drawing.Bitmap("icons\\agent.bmp");
+            System.Drawing.Bitmap bmpAgent = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "agent.bmp"));
             // Gray is the background colour given to GetHbitmap for transparent pixels.
             itemInfo[0].hBmp = bmpAgent.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo[0].dwFlags = 2;
@@ -107,14 +107,14 @@ namespace fenvitor.VSVisioEditor
             toolbox2.AddItem(dataOleAgent, itemInfo, CategoryTab);
 
             /*Behaviour*/
-            System.Drawing.Bitmap toolboxBitmap2 = new System.Drawing.Bitmap(apath + "\\Behaviour.bmp");
+            System.Drawing.Bitmap toolboxBitmap2 = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "Behaviour.bmp"));
             IntPtr hIcon2 = toolboxBitmap2.GetHicon();
 
             //      2. Create the toolbox item info
             TBXITEMINFO[] itemInfo2 = new TBXITEMINFO[1];
             itemInfo2[0].bstrText = "Behaviour";
 
-            System.Drawing.Bitmap bmpBehaviour = new System.Drawing.Bitmap("icons\\behaviour.bmp");
+            System.Drawing.Bitmap bmpBehaviour = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "behaviour.bmp"));
             itemInfo2[0].hBmp = bmpBehaviour.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo2[0].dwFlags = 2;
 
@@ -123,14 +123,14 @@ namespace fenvitor.VSVisioEditor
             toolbox2.AddItem(dataOleBehaviour, itemInfo2, CategoryTab);
 
             /*Knowledge*/
-            System.Drawing.Bitmap toolboxBitmap3 = new System.Drawing.Bitmap(apath + "\\Knowledge.bmp");
+            System.Drawing.Bitmap toolboxBitmap3 = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "Knowledge.bmp"));
             IntPtr hIcon3 = toolboxBitmap3.GetHicon();
 
             //      2. Create the toolbox item info
             TBXITEMINFO[] itemInfo3 = new TBXITEMINFO[1];
             itemInfo3[0].bstrText = "Knowledge";
 
-            System.Drawing.Bitmap bmpKnowledge = new System.Drawing.Bitmap("icons\\knowledge.bmp");
+            System.Drawing.Bitmap bmpKnowledge = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "knowledge.bmp"));
             itemInfo3[0].hBmp = bmpKnowledge.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo3[0].dwFlags = 2;
 
@@ -143,7 +143,7 @@ namespace fenvitor.VSVisioEditor
             TBXITEMINFO[] itemInfo4 = new TBXITEMINFO[1];
             itemInfo4[0].bstrText = "Connector";
 
-            System.Drawing.Bitmap bmpConnector = new System.Drawing.Bitmap("icons\\connector.bmp");
+            System.Drawing.Bitmap bmpConnector = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "connector.bmp"));
             itemInfo4[0].hBmp = bmpConnector.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo4[0].dwFlags = 2;
 
@@ -155,7 +155,7 @@ namespace fenvitor.VSVisioEditor
             // Prepare the toolbox item
             TBXITEMINFO[] itemInfo5 = new TBXITEMINFO[1];
 
-            System.Drawing.Bitmap dllConnector = new System.Drawing.Bitmap("icons\\dll.bmp");
+            System.Drawing.Bitmap dllConnector = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "dll.bmp"));
             itemInfo5[0].bstrText = "Import DLL";
             itemInfo5[0].hBmp = dllConnector.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo5[0].dwFlags = 2;
@@ -574,7 +574,7 @@ namespace fenvitor.VSVisioEditor
             ErrorHandler.ThrowOnFailure(hr);
 
             //now ready to notify
-            hr = docTableService.NotifyDocumentChanged(docCookie, (uint)_VSRDTATTRIB.RDTA_DocDataReloaded);
+            hr = docTableService.NotifyDocumentChanged(docCookie, (uint)__VSRDTATTRIB.RDTA_DocDataReloaded);
             // The lock is released before the notification HRESULT is checked, so a failed
             // notification still releases it.
             docTableService.UnlockDocument((uint)_VSRDTFLAGS.RDT_ReadLock, docCookie);

@@ -1116,22 +1116,22 @@ namespace fenvitor.VSVisioEditor
                 {
                     //Nompà dell'oggetto
 
-                    string NomeLocalePartenza = param[2];
+                    string NomeLocalePartenza = param[1];
 
                     //Nome locale
                     string NomeLocaleArrivo = param[3];
 
                     //Tipo del oggeto partenza
-                    string TipoPartenza = param[4];
+                    string TipoPartenza = param[2];
                     //Tipo del oggetto verso il quale si punta
-                    string TipoArrivo = param[1];
+                    string TipoArrivo = param[4];
 
                     //Restituisce gli oggetti passati
                     string Oggetti = TipoArrivo;
 
                     //Verifico se l'oggetto verso cui vado è un knowledge o partendo da knowledge per andare ad ocluir il codice relativo
                     // a behaviour le parti che fanno riferimento a Behaviour
-                    if (TipoPartenza == "Knowledge" || NomeLocalePartenza == "Knowledge")
+                    if (TipoPartenza == "Knowledge" || TipoArrivo == "Knowledge")
                     {
                         rimozione.RemoveConnection(VISIOControl, TipoPartenza, "Knowledge", NomeLocalePartenza, NomeLocaleArrivo,
                             Oggetti, "[Knowledge()]", "[AgentKnowledges()]");
@@ -1243,8 +1243,11 @@ namespace fenvitor.VSVisioEditor
 
 
                 //Remove shapes just found 
-                DaCanc2.Delete();
-                DaCanc1.Delete();
+                if (DaCanc2 != null)
+                {
+                    DaCanc2.Delete();
+                    DaCanc1.Delete();
+                }
 
                //Remove shape containing connections pertaining to the reference
                 if (ConRef != null)

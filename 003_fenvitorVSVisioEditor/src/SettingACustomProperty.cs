@@ -130,11 +130,11 @@ namespace fenvitor.VSVisioEditor
                     // specified by the universal name
                     cell = (Cell)customPropertyShape.CellsU["Prop." + rowNameU];
 
-                    // visNoCast writes the value as a string through StringValueInCell. Any other
+                    // visNoCast and the string units write it as a string through StringValueInCell. Any other
                     // unit converts it to a number with the invariant culture, so "2.5" becomes
                     // 2.5 in any locale. A non-numeric value throws FormatException, which is
                     // rethrown.
-                    if (units == VisUnitCodes.visNoCast)
+                    if (units == VisUnitCodes.visNoCast || units == VisUnitCodes.visUnitsString || units == VisUnitCodes.visNUMUnitsTextString)
                     {
                         valueInCell = new StringValueInCell();
                         valueInCell.SetCellValueToString(cell, propertyValue.ToString());
