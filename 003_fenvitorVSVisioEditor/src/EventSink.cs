@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.Office.Interop.Visio;
 
 namespace fenvitor.VSVisioEditor
@@ -13,9 +14,11 @@ namespace fenvitor.VSVisioEditor
         private EventHandler shapeRemoved;
 
         /// <summary>
-        /// Taken before a shape is deleted, handed on when the deletion is over
+        /// Taken before each shape is deleted, handed on in turn when the deletion is over; the
+        /// deletions a handler makes wait until it returns
         /// </summary>
-        private string[] removal = null;
+        private Queue<string[]> removals = new Queue<string[]>();
+        private bool handing = false;
 
         public EventSink(EventHandler shapeAdded, EventHandler shapeConnected, EventHandler shapeRemoved)
         {
@@ -38,15 +41,21 @@ namespace fenvitor.VSVisioEditor
                 case (short)(VisEventCodes.visEvtShape | VisEventCodes.visEvtDel):
                     // A shape the editor renamed "del" before deleting it leaves without a trace
                     if (((Shape)subject).Name != "del")
-                        removal = Describe((Shape)subject);
+                        removals.Enqueue(Describe((Shape)subject));
                     break;
                 case (short)(VisEventCodes.visEvtApp | VisEventCodes.visEvtNonePending):
                     // Handed on once the shape is gone, so its connectors are left with one end
-                    if (removal != null)
+                    if (handing)
+                        break;
+                    handing = true;
+                    try
                     {
-                        string[] param = removal;
-                        removal = null;
-                        shapeRemoved(param, EventArgs.Empty);
+                        while (removals.Count > 0)
+                            shapeRemoved(removals.Dequeue(), EventArgs.Empty);
+                    }
+                    finally
+                    {
+                        handing = false;
                     }
                     break;
             }

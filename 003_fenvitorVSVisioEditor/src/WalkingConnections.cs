@@ -45,7 +45,7 @@ namespace fenvitor.VSVisioEditor
                     Shape theObj = obj as Shape;
                     
                     // a shape that is not an Agent, a Behavior or a Knowledge
-                    if (theObj.Name != "Agent" && (theObj.Name != "Behavior") && (theObj.Name != "Knowledge"))
+                    if (theObj.Name != "Agent" && (theObj.Name != "Behaviour") && (theObj.Name != "Knowledge"))
                     {
                         // the Connections rotator for this shape
                         Connects linkTo = theObj.Connects;

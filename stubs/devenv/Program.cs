@@ -52,7 +52,7 @@ namespace Devenv
     {
         static readonly Dictionary<string, int> argumentCounts = new Dictionary<string, int> {
             { "pick", 1 }, { "drop", 3 }, { "glue", 2 }, { "delete", 1 }, { "duplicate", 1 }, { "rightclick", 2 },
-            { "rename", 2 }, { "remove", 1 }, { "save", 0 }, { "saveas", 0 }, { "walk", 0 } };
+            { "rename", 2 }, { "remove", 1 }, { "save", 0 }, { "saveas", 0 }, { "walk", 0 }, { "switch", 0 } };
 
         readonly string solution, projectFolder, drawing;
         readonly IdeServices services = new IdeServices();
@@ -65,6 +65,7 @@ namespace Devenv
         IVsPersistDocData docData;
         EditorVisio editor;
         AxDrawingControl drawingControl;
+        int references;
 
         public Session(string solution)
         {
@@ -190,7 +191,13 @@ namespace Devenv
                     Page.Shapes.get_ItemU(w[1]).Duplicate();
                     break;
                 case "rightclick":
-                    drawingControl.MouseUp(2, 0, double.Parse(w[1], CultureInfo.InvariantCulture), double.Parse(w[2], CultureInfo.InvariantCulture));
+                    if (drawingControl.MouseUp(2, 0, double.Parse(w[1], CultureInfo.InvariantCulture), double.Parse(w[2], CultureInfo.InvariantCulture)))
+                        Console.WriteLine("rightclick: default action cancelled");
+                    break;
+                case "switch":
+                    // Another document's window comes to the front, then this one again.
+                    editor.Hide();
+                    editor.Show();
                     break;
                 case "rename":
                     Automation.Ide.RenameItem(dte, w[1], w[2]);
@@ -269,6 +276,10 @@ namespace Devenv
                 Console.WriteLine((added ? "added " : "changed ") + file.Key);
                 Console.Write(file.Value.EndsWith("\n") ? file.Value : file.Value + "\n");
             }
+            VSLangProj.References refs = ((VSLangProj.VSProject)dte.Solution.Projects.Item(1).Object).References;
+            foreach (VSLangProj.Reference r in refs.Cast<VSLangProj.Reference>().Skip(references))
+                Console.WriteLine("reference " + r.Name);
+            references = refs.Count;
             Console.WriteLine("ok");
         }
     }
