@@ -74,8 +74,6 @@ namespace Devenv
             drawing = Path.Combine(projectFolder, "PlatformDiagram", "AgentServicePlatformFile.vsd");
         }
 
-        static string WindowsPath(string path) { return path.Replace('/', '\\'); }
-
         Page Page { get { return drawingControl.Window.PageAsObj; } }
 
         public void Run()
@@ -141,7 +139,7 @@ namespace Devenv
             string physicalView;
             ErrorHandler.ThrowOnFailure(factory.MapLogicalView(ref logicalView, out physicalView));
 
-            string document = WindowsPath(drawing);
+            string document = Automation.Model.Win(drawing);
             IntPtr docView, docDataUnknown;
             string caption;
             Guid commandUI;
@@ -209,7 +207,7 @@ namespace Devenv
                     Save(VSSAVEFLAGS.VSSAVE_Save);
                     break;
                 case "saveas":
-                    uiShell.SaveAsName = w.Count > 1 ? WindowsPath(Path.GetFullPath(w[1])) : null;
+                    uiShell.SaveAsName = w.Count > 1 ? Automation.Model.Win(Path.GetFullPath(w[1])) : null;
                     Save(VSSAVEFLAGS.VSSAVE_SaveAs);
                     break;
                 case "walk":
