@@ -23,8 +23,17 @@ public class InteropTests
 
     static ChannelState Settle(IPlatformChannel c)
     {
-        SpinWait.SpinUntil(() => (c.State & (ChannelState.Authenticating | ChannelState.Disconnected)) != 0, 5000);
+        SpinWait.SpinUntil(() => (c.State & (ChannelState.Authenticating | ChannelState.Disconnected | ChannelState.Error)) != 0, 5000);
         return c.State;
+    }
+
+    static int ClosedPort()
+    {
+        var closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
+        return port;
     }
 
     [Fact]
@@ -32,10 +41,7 @@ public class InteropTests
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        var closed = new TcpListener(IPAddress.Loopback, 0);
-        closed.Start();
-        int open = ((IPEndPoint)listener.LocalEndpoint).Port, shut = ((IPEndPoint)closed.LocalEndpoint).Port;
-        closed.Stop();
+        int open = ((IPEndPoint)listener.LocalEndpoint).Port, shut = ClosedPort();
         try
         {
             var binder = new PlatformBinder();
@@ -44,20 +50,72 @@ public class InteropTests
             var down = binder.Connect("bob", "pw", new TCPAddress("127.0.0.1", shut), key);
             var other = binder.Connect("eve", "pw", new TCPAddress("127.0.0.1", open), key);
             Assert.Equal(ChannelState.Authenticating, Settle(up));
-            Assert.Equal(ChannelState.Disconnected, Settle(down));
+            Assert.Equal(ChannelState.FailConnect, Settle(down));
             Settle(other);
             Assert.Equal("bob", up.Client.Credentials.Name);
             Assert.Same(key, up.PlatformPublicKey);
             Assert.Equal(3, binder.ActiveConnections.Length);
 
-            up.Close();
+            using (Socket peer = listener.AcceptSocket())
+            {
+                up.Close();
+                peer.ReceiveTimeout = 5000;
+                Assert.Equal(0, peer.Receive(new byte[1])); // the listener sees the connection end
+            }
             Assert.Equal(ChannelState.Disconnected, up.State);
             up.Close();
+            Assert.Equal(new[] { down, other }, binder.ActiveConnections);
+
+            var quick = binder.Connect("bob", "pw", new TCPAddress("127.0.0.1", open), key);
+            quick.Close();
+            Thread.Sleep(200);
+            Assert.Equal(ChannelState.Disconnected, quick.State); // the connector does not revive it
             Assert.Equal(new[] { down, other }, binder.ActiveConnections);
 
             binder.CloseAllChannels();
             Assert.Empty(binder.ActiveConnections);
             Assert.Equal(ChannelState.Disconnected, other.State);
+        }
+        finally { listener.Stop(); }
+    }
+
+    [Fact]
+    public void FailedChannelReportsClosesAndReconnects()
+    {
+        int port = ClosedPort();
+        var binder = new PlatformBinder();
+        var address = new TCPAddress("127.0.0.1", port);
+        var kept = binder.Connect("bob", "pw", address, null);
+        Assert.Equal(ChannelState.FailConnect, Settle(kept));
+        Assert.Equal(new[] { kept }, binder.ActiveConnections); // listed until the user closes it
+        kept.Close();
+        Assert.Empty(binder.ActiveConnections);
+
+        var channel = binder.Connect("bob", "pw", address, null);
+        Settle(channel);
+        channel.AutoCloseOnError = true; // closes a failed channel at once
+        Assert.Equal(ChannelState.Disconnected, channel.State);
+        Assert.Empty(binder.ActiveConnections);
+
+        var errors = new System.Collections.Concurrent.BlockingCollection<PlatformChannelEventArgs>();
+        channel.ChannelError += (sender, args) => errors.Add(args);
+        channel.Reconnect();
+        PlatformChannelEventArgs error;
+        Assert.True(errors.TryTake(out error, 5000));
+        Assert.IsType<SocketException>(error.Error);
+        Assert.True(SpinWait.SpinUntil(() => binder.ActiveConnections.Length == 0, 5000)); // closed on error
+        Assert.Equal(ChannelState.Disconnected, channel.State);
+
+        var listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        try
+        {
+            channel.Reconnect();
+            Assert.Equal(ChannelState.Authenticating, Settle(channel));
+            Assert.Equal(new[] { channel }, binder.ActiveConnections);
+            channel.Reconnect(); // an active channel is left as it is
+            Assert.Equal(ChannelState.Authenticating, channel.State);
+            binder.CloseAllChannels();
         }
         finally { listener.Stop(); }
     }

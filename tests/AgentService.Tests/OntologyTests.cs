@@ -23,6 +23,14 @@ public class Buy : AgentAction
     public AID Buyer { get; set; }
 }
 
+public class Shelf : System.Collections.Generic.List<Book> { }
+
+public class Club : Concept
+{
+    public System.Collections.Generic.List<string> Tags { get; set; }
+    public AIDCollection Members { get; set; }
+}
+
 public class OntologyTests
 {
     // item(name, unit-price?) <- book(+isbn); cart(items: 1..3 items); buy(item, buyer); owns(owner, item)
@@ -109,6 +117,40 @@ public class OntologyTests
         var content = new ContentElementList(); content.Add(new SL0.TrueProposition());
         Check(o, o.FromObject(content));
         Assert.Throws<OntologyException>(() => o.FromObject(new object[0]));
+    }
+
+    [Fact]
+    public void FromObjectTakesCollectionsConditionsAndOwnAggregates()
+    {
+        var o = Shop();
+        var club = new ConceptSchema("club");
+        club.Add("tags", (TermSchema)o.GetSchema(BasicOntology.BO_string), 0, ObjectSchema.unlimited, BasicOntology.string_collection);
+        club.Add("members", (TermSchema)o.GetSchema(BasicOntology.aid), 0, ObjectSchema.unlimited);
+        o.Add(club, typeof(Club));
+        o.Add(new AggregateSchema("shelf"), typeof(Shelf));
+
+        var tags = (AbsAggregate)o.FromObject(new System.Collections.Generic.List<string> { "x", "y" });
+        Assert.Equal(BasicOntology.string_collection, tags.GetTypeName());
+        Assert.Equal("y", ((AbsPrimitive)tags.getElement(1)).GetString());
+
+        var members = new AIDCollection(); members.Add(new AID("ann", "h")); members.Add(new AID("bob", "h"));
+        var abs = (AbsConcept)o.FromObject(new Club { Tags = new System.Collections.Generic.List<string> { "z" }, Members = members });
+        var held = (AbsAggregate)abs.GetAbsObject("members");
+        Assert.Equal(BasicOntology.sequence, held.GetTypeName());
+        Assert.Equal("bob", ((AbsConcept)held.getElement(1)).GetString(BasicOntology.aid_name));
+        Assert.Equal(1, ((AbsAggregate)abs.GetAbsObject("tags")).Size());
+        Check(o, abs);
+
+        var me = new AID("me", "hap");
+        var done = (AbsPredicate)o.FromObject(new SL0.Done(new SL0.Action(me, Novel())) { Condition = new SL0.TrueProposition() });
+        Assert.Equal("true", done.GetAbsObject(BasicOntology.done_condition).GetTypeName());
+        Check(o, done);
+
+        var shelf = (AbsAggregate)o.FromObject(new Shelf { Novel(), Novel() });
+        Assert.Equal("shelf", shelf.GetTypeName());
+        Assert.Equal(2, shelf.Size());
+        Assert.Equal("Emma", ((AbsConcept)shelf.getElement(0)).GetString("name"));
+        Check(o, shelf);
     }
 
     [Fact]

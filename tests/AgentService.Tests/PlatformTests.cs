@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using AgentService.Ontology;
 using AgentService.Platform.AMS;
 using AgentService.Platform.DF;
 using AgentService.Platform.Modules;
@@ -76,6 +77,21 @@ public class PlatformTests
         Assert.Equal(1, df.Services.IndexOf(set));
         Assert.Equal(2, df.Services.Cast<ServiceDescription>().Count());
         Assert.Throws<ArgumentNullException>(() => new DFAgentDescription(null));
+    }
+
+    [Fact]
+    public void DescriptionsHoldOntologies()
+    {
+        var df = new DFAgentDescription(new AID("seller", "h"));
+        df.Ontologies.Add(new OntologyTypeDescriptor(typeof(BasicOntology)));
+        df.Ontologies.Add(new OntologyTypeDescriptor(typeof(Ontology)));
+        Assert.Equal(2, df.Ontologies.Count);
+        Assert.Equal("AgentService.Ontology.Ontology", df.Ontologies[1].FullTypeName);
+        var grown = new OntologyTypeDescriptorCollection(1);
+        grown.Add(df.Ontologies[0]); grown.Add(df.Ontologies[1]);
+        Assert.Same(df.Ontologies[1], grown[1]);
+        Assert.Throws<ArgumentNullException>(() => df.Ontologies.Add(null));
+        Assert.Throws<IndexOutOfRangeException>(() => df.Ontologies[2]);
     }
 
     [Fact]

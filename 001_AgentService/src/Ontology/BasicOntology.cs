@@ -192,6 +192,14 @@ namespace AgentService.Ontology
                 {
                     return AbsHelper.ExternaliseList((ArrayList)obj, referenceOnto, sequence);
                 }
+                if (obj is List<string>)
+                {
+                    return AbsHelper.ExternaliseStringCollection((List<string>)obj, referenceOnto, string_collection);
+                }
+                if (obj is AIDCollection)
+                {
+                    return AbsHelper.ExternaliseAIDCollection((AIDCollection)obj, referenceOnto, sequence);
+                }
                 if (obj is AID)
                 {
                     return AbsHelper.ExternaliseAID((AID)obj);
@@ -214,6 +222,10 @@ namespace AgentService.Ontology
                 {
                     AbsPredicate predicate3 = new AbsPredicate(done);
                     predicate3.SetAttribute(done_action, (AbsAgentAction)referenceOnto.FromObject(((Done)obj).Action));
+                    if (((Done)obj).Condition != null)
+                    {
+                        predicate3.SetAttribute(done_condition, (AbsPredicate)referenceOnto.FromObject(((Done)obj).Condition));
+                    }
                     return predicate3;
                 }
                 if (obj is Result)

@@ -34,6 +34,11 @@ namespace AgentService.Interop.Implementation
             lock (channels) channels.Clear();
         }
 
+        internal void SignalOpen(PlatformChannel channel)
+        {
+            lock (channels) if (!channels.Contains(channel)) channels.Add(channel);
+        }
+
         internal void SignalClose(PlatformChannel channel)
         {
             lock (channels) channels.Remove(channel);

@@ -1,3 +1,4 @@
+using System;
 using System.Net.Sockets;
 using System.Threading;
 using System.Net;
@@ -21,6 +22,7 @@ namespace AgentService.Interop.Implementation
         
         private PlatformBinder binder;
         private Thread connectorThread;
+        private Socket platformSocket;
         
         public byte[] PlatformPublicKey
         {
@@ -86,14 +88,20 @@ namespace AgentService.Interop.Implementation
             TCPAddress bindingAddress = null;
             this.client = new PlatformClientInfo(user, bindingAddress);
 
-            /* Create platform connector thread */
-            this.connectorThread = new Thread(new ThreadStart(DoActivation));
-            this.connectorThread.Start();
+            StartConnector();
         }
 
+        /// <summary>
+        /// Runs the connector again for a channel that is Disconnected or in an Error state, and
+        /// lists it among the binder's active connections again.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public void Reconnect()
         {
-           
+            if (state != ChannelState.Disconnected && (state & ChannelState.Error) == 0)
+                return;
+            binder.SignalOpen(this);
+            StartConnector();
         }
 
         public void Close()
@@ -105,6 +113,7 @@ namespace AgentService.Interop.Implementation
         /// Returns early once the state is Disconnected, so a second close never signals the binder
         /// again. Passing false lets the binder close a channel without being called back.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         internal void Close(bool bNotifyBinder)
         {
             if (state == ChannelState.Disconnected)
@@ -114,32 +123,63 @@ namespace AgentService.Interop.Implementation
             }
 
             state = ChannelState.Disconnected;
+            if (platformSocket != null)
+                platformSocket.Close();
             if (bNotifyBinder)
             {
                 binder.SignalClose(this);
             }
         }
 
-        /// <summary>
-        /// Runs on the connector thread. The state moves from Connecting to Authenticating, or to
-        /// Disconnected if the socket fails. Other socket exceptions are not caught here.
-        /// </summary>
-        private void DoActivation()
+        private void StartConnector()
         {
             /* Connecting */
             state = ChannelState.Connecting;
-            Socket platformSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            /* Create platform connector thread */
+            this.connectorThread = new Thread(new ThreadStart(DoActivation));
+            this.connectorThread.Start();
+        }
+
+        /// <summary>
+        /// Runs on the connector thread. The state moves from Connecting to Authenticating, or to
+        /// FailConnect if the socket fails: ChannelError is raised, and AutoCloseOnError closes the
+        /// channel. A channel closed meanwhile stays Disconnected.
+        /// </summary>
+        private void DoActivation()
+        {
+            lock (this)
+            {
+                if (state != ChannelState.Connecting)
+                    return;
+                platformSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            }
             IPEndPoint endPoint = new IPEndPoint(address.Address, address.Port);
             try
             {
                 platformSocket.Connect(endPoint);
                 /* Authenticating */
-                state = ChannelState.Authenticating;
+                lock (this)
+                    if (state == ChannelState.Connecting)
+                        state = ChannelState.Authenticating;
             }
-            catch (SocketException)
+            catch (SocketException e)
             {
-                /* Connection error: close the channel */
-                state = ChannelState.Disconnected;
+                lock (this)
+                {
+                    if (state != ChannelState.Connecting)
+                        return;
+                    /* Connection error */
+                    state = ChannelState.FailConnect;
+                }
+                PlatformChannelDelegate handler = c;
+                if (handler != null)
+                    handler(this, new PlatformChannelEventArgs(e));
+                if (bAutoClose)
+                    this.Close(true);
+            }
+            catch (ObjectDisposedException)
+            {
+                /* Closed while connecting */
             }
         }
     }

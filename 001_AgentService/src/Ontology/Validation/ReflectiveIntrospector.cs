@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using AgentService.Ontology.Schema;
 using AgentService.Ontology.Schema.Abstract;
@@ -8,7 +9,8 @@ namespace AgentService.Ontology.Validation
 	/// <summary>
 	/// Externalises an object through reflection: each slot of the schema is read from the public
 	/// property of that name ('-' written as '_', case ignored) and turned into its abstract form
-	/// by the reference ontology. Slots without a property or with a null value stay empty.
+	/// by the reference ontology. Slots without a property or with a null value stay empty. An
+	/// aggregate schema takes each element of the object instead.
 	/// </summary>
 	public class ReflectiveIntrospector : Introspector
 	{
@@ -17,6 +19,12 @@ namespace AgentService.Ontology.Validation
 			try
 			{
 				AbsObject abs = schema.NewInstance();
+				if (abs is AbsAggregate)
+				{
+					foreach (object element in (IEnumerable)obj)
+						((AbsAggregate)abs).Add((AbsTerm)referenceOnto.FromObject(element));
+					return abs;
+				}
 				foreach (string slot in schema.GetNames())
 				{
 					PropertyInfo p = Class.GetProperty(slot.Replace('-', '_'), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);

@@ -33,6 +33,40 @@ namespace AgentService.Platform.Modules
 				this.incFactor = incFactor;
 		}
 
+		public int Count 
+		{
+			get 
+			{
+				return this.size;
+			}
+		}
+
+		public void Add(TypeDescriptor item) 
+		{
+			int i;
+
+			if (item == null)
+				throw new ArgumentNullException("item", "cannot Add a null item");
+
+			if (this.size >= items.Length)
+			{
+				TypeDescriptor[] newItems = new TypeDescriptor[this.size*incFactor];
+
+				for (i=0; i < size; i++)
+				{
+					newItems[i] = items[i];
+				}
+				newItems[i] = item;
+
+				this.size = i+1;
+				items = newItems;
+			}
+			else
+			{
+				items[this.size++] = item;
+			}
+		}
+
 		public TypeDescriptor this[int index] 
 		{
 			get 
