@@ -23,7 +23,9 @@ namespace DevenvSetupCustomAction {
 					string path = Convert.ToString(setupKey.GetValue("EnvironmentPath"));
 					if (!String.IsNullOrEmpty(path)) {
 						// Waits so the editor's setup finishes before installation continues.
-						Process.Start(path, "/setup").WaitForExit();
+						using (Process setup = Process.Start(path, "/setup")) {
+							setup.WaitForExit();
+						}
 					}
 				}
 			}
@@ -39,18 +41,20 @@ namespace DevenvSetupCustomAction {
 			string rootDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 			string directory = @"Visual Studio 2008\Templates\ProjectTemplates";
 
-			string[] dirs = Directory.GetDirectories(rootDirectory, directory, SearchOption.AllDirectories);
+			string[] dirs = Directory.GetDirectories(rootDirectory, directory, SearchOption.TopDirectoryOnly);
 
 			// When several folders match, the last one returned is kept.
 			foreach (string dir in dirs) {
 				pathTarget = dir;
 			}
+			if (pathTarget == null)
+				throw new InstallException("No templates folder: " + Path.Combine(rootDirectory, directory));
 
 			// Get visual studio directory 
 			rootDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
 			directory = @"Microsoft Visual Studio 9.0\Common7\IDE";
 
-			dirs = Directory.GetDirectories(rootDirectory, directory, SearchOption.AllDirectories);
+			dirs = Directory.GetDirectories(rootDirectory, directory, SearchOption.TopDirectoryOnly);
 
 			foreach (string dir in dirs) {
 				pathSource = dir;

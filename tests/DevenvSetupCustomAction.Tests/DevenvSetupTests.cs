@@ -40,7 +40,7 @@ namespace DevenvSetupCustomAction.Tests
         {
             string output = RunInstallUtil(Path.Combine(Here, "devenv.exe"));
             Assert.Contains("devenv: /setup", output);
-            // The template move after it cannot complete here (no Program Files folder on Mono/Linux), so installutil rolls back.
+            // The template move after it cannot complete here (no templates or Program Files folder on Mono/Linux), so installutil rolls back.
             Assert.True(output.IndexOf("devenv: /setup") < output.IndexOf("OnAfterInstall"));
         }
 
