@@ -158,12 +158,12 @@ public class OntologyTests
     {
         var c = new AbsConcept("item");
         c.SetAttribute("name", "pen");
-        c.SetAttribute("name", "ink"); // the first value set wins
+        c.SetAttribute("name", "ink"); // the last value set wins
         c.SetAttribute("unit-price", 3);
         c.SetAttribute("when", new DateTime(2020, 1, 2));
         c.SetAttribute("note", (string)null);
         Assert.Equal(new[] { "name", "unit-price", "when" }, c.GetNames().OrderBy(n => n));
-        Assert.Equal("pen", c.GetString("name"));
+        Assert.Equal("ink", c.GetString("name"));
         Assert.Equal(3f, c.GetFloat("unit-price"));
         Assert.Equal(2, c.GetDate("when").Day);
         Assert.Null(c.GetString("note"));
@@ -182,6 +182,10 @@ public class OntologyTests
         Assert.Same(c, a.GetAbsTerm("item"));
         Assert.Equal("owns", a.GetAbsObject("why").GetTypeName());
         Assert.Equal(1.5f, ((AbsPrimitive)((AbsAggregate)p.GetAbsTerm("items")).getElement(1)).GetFloat());
+        Assert.Same(c, agg.GetAbsObject(agg.GetNames()[0]));  // elements by the names GetNames gives
+        agg.setElement("UNNAMED1", AbsPrimitive.Wrap(2.5f));
+        Assert.Equal(2.5f, ((AbsPrimitive)agg.getElement(1)).GetFloat());
+        Assert.Throws<ValidationException>(() => agg.GetAbsObject("UNNAMED2"));
         Assert.Null(AbsPrimitive.Wrap((string)null));
     }
 
@@ -194,7 +198,12 @@ public class OntologyTests
         Assert.Throws<ValidationException>(() => Check(o, new AbsConcept("item")));   // mandatory name missing
         var wrong = new AbsConcept("item"); wrong.SetAttribute("name", "pen"); wrong.SetAttribute("unit-price", item);
         Assert.Throws<ValidationException>(() => Check(o, wrong));                     // concept in an integer slot
+        wrong.SetAttribute("unit-price", "cheap");
+        Assert.Throws<ValidationException>(() => Check(o, wrong));                     // string in an integer slot
         Assert.Throws<ValidationException>(() => Check(o, new AbsPredicate("buy")));  // not an agent action
+        var plain = new AbsConcept("buy"); plain.SetAttribute("item", item); plain.SetAttribute("buyer", (AbsTerm)o.FromObject(new AID("me", "hap")));
+        Assert.Throws<ValidationException>(() => Check(o, plain));                     // a concept, not an agent action
+        Assert.True(o.GetSchema("buy").DescendsFrom(ContentElementSchema.GetBaseSchema()));
 
         Func<AbsTerm[], AbsConcept> cart = items =>
         {

@@ -19,7 +19,7 @@ public class PlatformTests
         Assert.Equal(new AID("ams", "hap1", true, "dom"), a);
         Assert.Equal(a.GetHashCode(), new AID("ams", "hap1").GetHashCode());
         Assert.NotEqual(a, new AID("ams", "hap2"));
-        var c = new AIDCollection(1);
+        var c = new AIDCollection(1, 1);
         c.Add(a); c.Add(b); c.Add(new AID("ams", "hap1"));
         var more = new AIDCollection(); more.Add(new AID("x", "h"));
         c.Add(more);
@@ -28,6 +28,7 @@ public class PlatformTests
         c.Remove(new AID("ams", "hap1")); // by Equals, first one only
         Assert.Equal(new[] { "df", "ams", "x" }, c.Cast<AID>().Select(x => x.Name));
         Assert.True(c.Contains(b));
+        Assert.Equal(9, c.Cast<AID>().SelectMany(x => c.Cast<AID>()).Count()); // nested loops keep their own places
         Assert.Throws<ArgumentNullException>(() => c.Add((AID)null));
     }
 
@@ -39,9 +40,13 @@ public class PlatformTests
         Assert.Equal(AgentState.Initiated, d.State);
         d.SetState(AgentState.Active, 7);
         Assert.Equal(AgentState.Active, d.State);
-        var c = new AgentDescriptionCollection();
+        var c = new AgentDescriptionCollection(1, 1);
         var e = new AgentDescription(new AID("b", "h"), "me", AgentState.Waiting, true, 1);
         c.Add(d); c.Add(e);
+        Assert.Equal(4, c.Cast<AgentDescription>().SelectMany(x => c.Cast<AgentDescription>()).Count());
+        var joined = new AgentDescriptionCollection();
+        joined.Add(e); joined.Add(c);
+        Assert.Equal(new[] { e, d, e }, joined.Cast<AgentDescription>()); // added after the items held
         Assert.True(c.Contains(new AID("b", "h")));
         Assert.Equal(1, c.IndexOf(e));
         c.Remove(new AID("a", "h"));
@@ -69,6 +74,11 @@ public class PlatformTests
         Assert.Equal("Sell#Trade#1", sell.ToString());
         var set = new ServiceDescription { Name = "Sell", Type = "Trade", SubType = 1 };
         Assert.Equal(sell.GetHashCode(), set.GetHashCode());
+        Assert.Equal(2, new System.Collections.Generic.HashSet<ServiceDescription> { sell, new ServiceDescription("SELL", "Other"), new ServiceDescription() }.Count);
+        Assert.False(new ServiceDescription().Equals(sell));
+        var found = new ServiceDescriptionCollection(1, 1);
+        found.Add(sell); found.Add(set);
+        Assert.Equal(4, found.Cast<ServiceDescription>().SelectMany(x => found.Cast<ServiceDescription>()).Count());
 
         var df = new DFAgentDescription(new AID("seller", "h"));
         df.Services.Add(sell); df.Services.Add(set);
@@ -87,7 +97,7 @@ public class PlatformTests
         df.Ontologies.Add(new OntologyTypeDescriptor(typeof(Ontology)));
         Assert.Equal(2, df.Ontologies.Count);
         Assert.Equal("AgentService.Ontology.Ontology", df.Ontologies[1].FullTypeName);
-        var grown = new OntologyTypeDescriptorCollection(1);
+        var grown = new OntologyTypeDescriptorCollection(1, 1);
         grown.Add(df.Ontologies[0]); grown.Add(df.Ontologies[1]);
         Assert.Same(df.Ontologies[1], grown[1]);
         Assert.Throws<ArgumentNullException>(() => df.Ontologies.Add(null));
@@ -137,15 +147,17 @@ public class PlatformTests
     public void MessageAndConversationCollections()
     {
         AgentMessage m1 = new AgentMessage(), m2 = new AgentMessage();
-        var msgs = new AgentMessageCollection(1);
+        var msgs = new AgentMessageCollection(1, 1);
         msgs.Add(m1); msgs.Add(m2); msgs.Add(m1);
+        Assert.Equal(9, msgs.Cast<AgentMessage>().SelectMany(x => msgs.Cast<AgentMessage>()).Count());
         msgs.Remove(m1);
         Assert.Equal(new[] { m2, m1 }, msgs.Cast<AgentMessage>());
         msgs.Clear();
         Assert.Empty(msgs);
 
-        var convs = new IConversationCollection(1);
+        var convs = new IConversationCollection(1, 1);
         foreach (var id in new[] { "c1", "c2", "c3" }) convs.Add(Conv.Make(id));
+        Assert.Equal(9, convs.Cast<IConversation>().SelectMany(x => convs.Cast<IConversation>()).Count());
         convs.Remove("c2");
         Assert.Equal(new[] { "c1", "c3" }, convs.Cast<IConversation>().Select(c => c.ConvId));
         convs.Remove(convs[0]);
@@ -179,7 +191,8 @@ public class PlatformTests
         Assert.Equal(0UL, t.PublicKeyToken);
         Assert.Equal("AgentService.Platform.AMS.AID", t.Knowledges[0].FullTypeName);
         Assert.Equal("AgentService", k.AssemblyName);
-        Assert.NotEqual(field, new FieldDescriptor("Name", typeof(string), FieldDescriptor.AccessType.ReadWrite));
+        Assert.Equal(field, new FieldDescriptor("Name", typeof(string), FieldDescriptor.AccessType.ReadWrite));
+        Assert.NotEqual(field, new FieldDescriptor("Name", typeof(object), FieldDescriptor.AccessType.ReadWrite));
         Assert.Throws<ArgumentNullException>(() => new KnowledgeDescriptor(typeof(AID), null));
     }
 }

@@ -36,10 +36,8 @@ namespace AgentService.Ontology.Schema
 		}
 
 		/* Visibility */
-		protected new bool DescendsFrom(ObjectSchema s) 
+		public override bool DescendsFrom(ObjectSchema s) 
 		{
-			// This hides rather than overrides. Calls through a ConceptSchema or ObjectSchema
-			// reference run ConceptSchema.DescendsFrom instead.
 			try 
 			{
 				if (s != null) 
@@ -77,7 +75,7 @@ namespace AgentService.Ontology.Schema
 		}
 
 		#endregion
-		public void Validate(Abs.AbsObject abs, Ontology onto) 
+		public override void Validate(Abs.AbsObject abs, Ontology onto) 
 		{
 			try 
 			{

@@ -523,9 +523,8 @@ namespace AgentService.Ontology.Schema
 			{
 				if (o != null)
 				{
-                    // This compares ToString output, so equality is per runtime class, not per
-                    // type name.
-                    return (this.ToString()).Equals(o.ToString());
+                    // Equal when of the same runtime class and with the same type name.
+                    return (this.ToString()).Equals(o.ToString()) && GetTypeName().Equals(((ObjectSchema)o).GetTypeName());
                 }
 				return false;
 			}

@@ -17,8 +17,7 @@ namespace AgentService.Platform.AMS
         private int incFactor=2;
 		private int size = 0;
 		/// <summary>
-		/// Cursor shared by all enumerations of this collection, because the collection is its own
-		/// enumerator.
+		/// Cursor of the collection's own enumerator; GetEnumerator hands out cursors of their own.
 		/// </summary>
 		private int index = 0;
 
@@ -71,7 +70,7 @@ namespace AgentService.Platform.AMS
 		{
 			get 
 			{
-				return null;
+				return this;
 			}
 		}
 
@@ -99,10 +98,8 @@ namespace AgentService.Platform.AMS
 
 		public IEnumerator GetEnumerator() 
 		{
-			// Each call rewinds the single shared cursor, so only one enumeration can be in
-			// progress at a time.
-			Reset();
-			return this;
+			// Each enumeration gets a cursor of its own.
+			return ((System.Collections.Generic.IEnumerable<AID>)new ArraySegment<AID>(this.items, 0, this.size)).GetEnumerator();
 		}
 
 		public object Current 
@@ -139,7 +136,7 @@ namespace AgentService.Platform.AMS
 			{
 				// Capacity grows by multiplication: with the default factor 2, a full array of 10
 				// becomes 20.
-				AID[] newItems = new AID[this.size*incFactor];
+				AID[] newItems = new AID[Math.Max(this.size*incFactor, this.size+1)];
 
 				for (i=0; i < size; i++)
 				{
@@ -260,7 +257,7 @@ namespace AgentService.Platform.AMS
 				this.items = newItems;
 			}
 
-			for (int k=0; k < items.size; k++)
+			for (int k=0; actSize > this.size; k++)
 			{
 				// Reads the other collection through its indexer, one item at a time.
 				this.items[this.size++] = items[k];

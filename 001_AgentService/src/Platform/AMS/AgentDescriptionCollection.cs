@@ -5,9 +5,8 @@ namespace AgentService.Platform.AMS
 {
 	 /// <summary>
 	 /// Array-backed list of AgentDescription that is also its own enumerator. GetEnumerator hands
-	 /// out this same instance, so all enumerations over one collection share one cursor. A nested
-	 /// loop over the same collection moves the outer loop's position too. Stored items are never
-	 /// null, because Add and the indexer refuse null.
+	 /// out a cursor of its own to each enumeration, so nested loops over one collection do not
+	 /// meet. Stored items are never null, because Add and the indexer refuse null.
 	 /// </summary>
 	 [Serializable]
      public class AgentDescriptionCollection : ICollection, IEnumerator
@@ -96,9 +95,7 @@ namespace AgentService.Platform.AMS
         /// </summary>
         public object SyncRoot 
         {
-            // There is no lock object here; callers that need exclusion must lock something of
-            // their own.
-            get { return null; }
+            get { return this; }
         }
 
 		/// <summary>
@@ -127,10 +124,8 @@ namespace AgentService.Platform.AMS
         /// <returns></returns>
         public IEnumerator GetEnumerator() 
         {
-            // Rewinds the shared cursor, so starting a new foreach also restarts any enumeration
-            // already under way.
-            this.Reset();
-            return this;
+            // Each enumeration gets a cursor of its own.
+            return ((System.Collections.Generic.IEnumerable<AgentDescription>)new ArraySegment<AgentDescription>(this.items, 0, this.size)).GetEnumerator();
         }
 
 		/// <summary>
@@ -174,9 +169,9 @@ namespace AgentService.Platform.AMS
             if (item == null) throw new ArgumentNullException("item", "cannot Add a null item");
             if (this.size >= items.Length)
             {
-                // Grows only when full, to size times incFactor. With 10 items and factor 2 the
-                // new array holds 20, and the new item goes into slot 10.
-                AgentDescription[] inTmp = new AgentDescription[this.size * this.incFactor];
+                // Grows only when full, to size times incFactor and at least one slot. With 10 items
+                // and factor 2 the new array holds 20, and the new item goes into slot 10.
+                AgentDescription[] inTmp = new AgentDescription[Math.Max(this.size * this.incFactor, this.size + 1)];
                 int i;
                 for (i = 0; i < this.size; i++)
                 {
@@ -218,7 +213,7 @@ namespace AgentService.Platform.AMS
                 items = inTmp;
             }
 
-            for (j = 0; i < totalSize; i++) 
+            for (i = this.size, j = 0; i < totalSize; i++) 
             {
                 items[i] = collection.items[j];
                 j++;

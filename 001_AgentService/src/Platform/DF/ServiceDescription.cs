@@ -232,7 +232,7 @@ namespace AgentService.Platform.DF
 			if (serviceDesc == null) return false;
 
 			// Type, subtype and owner are ignored.
-			return (this.name.ToLower().CompareTo(serviceDesc.name.ToLower()) == 0);
+			return StringComparer.CurrentCultureIgnoreCase.Equals(this.name, serviceDesc.name);
 		}
 
 		public override string ToString()
@@ -242,7 +242,8 @@ namespace AgentService.Platform.DF
 
 		public override int GetHashCode()
 		{
-			return (cachedName.GetHashCode());
+			// Hashes what Equals compares: the name, ignoring case.
+			return (this.name == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.name));
 		}
 
 		#endregion

@@ -19,7 +19,7 @@ namespace AgentService.Platform.DF
 		private int incFactor=2;
 		private int size = 0;
 		/// <summary>
-		/// Cursor shared by every enumeration, because the collection is its own enumerator.
+		/// Cursor of the collection's own enumerator; GetEnumerator hands out cursors of their own.
 		/// </summary>
 		private int index = 0;
 
@@ -72,7 +72,7 @@ namespace AgentService.Platform.DF
 		{
 			get 
 			{
-				return null;
+				return this;
 			}
 		}
 
@@ -99,10 +99,8 @@ namespace AgentService.Platform.DF
 
 		public IEnumerator GetEnumerator() 
 		{
-			Reset();
-			// Rewinds the shared cursor, so nested or parallel loops over the same collection
-			// interfere.
-			return this;
+			// Each enumeration gets a cursor of its own.
+			return ((System.Collections.Generic.IEnumerable<ServiceDescription>)new ArraySegment<ServiceDescription>(this.items, 0, this.size)).GetEnumerator();
 		}
 
 		public object Current 
@@ -138,7 +136,7 @@ namespace AgentService.Platform.DF
 			if (this.size >= items.Length)
 			{
 				// With factor 2, a full array of 10 grows to 20 before the new item is stored.
-				ServiceDescription[] newItems = new ServiceDescription[this.size*incFactor];
+				ServiceDescription[] newItems = new ServiceDescription[Math.Max(this.size*incFactor, this.size+1)];
 
 				for (i=0; i < size; i++)
 				{

@@ -56,8 +56,7 @@ namespace AgentService.Platform.MTS {
         }
 
         public object SyncRoot {
-            // Returns null, so code cannot lock on SyncRoot.
-            get { return null; }
+            get { return this; }
         }
 
         public void CopyTo(Array array, int index) {
@@ -82,8 +81,8 @@ namespace AgentService.Platform.MTS {
         #region IEnumerable Members
 
         public IEnumerator GetEnumerator() {
-            this.Reset();
-            return ((IEnumerator)this);
+            // Each enumeration gets a cursor of its own.
+            return ((System.Collections.Generic.IEnumerable<AgentMessage>)new ArraySegment<AgentMessage>(this.items, 0, this.size)).GetEnumerator();
         }
 
         #endregion
@@ -134,8 +133,8 @@ namespace AgentService.Platform.MTS {
             }
             else {
                 // Growth only happens when the array is full, so the new length is size times
-                // incFactor.
-                AgentMessage[] itms = new AgentMessage[size * incFactor];
+                // incFactor, and at least one slot more.
+                AgentMessage[] itms = new AgentMessage[Math.Max(size * incFactor, size + 1)];
                 //copy old items to new collection
                 for ( int i=0;i<size;++i )
                     itms[i] = this.items[i];

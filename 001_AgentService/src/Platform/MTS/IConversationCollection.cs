@@ -6,8 +6,8 @@ namespace AgentService.Platform.MTS
     /// <summary>
     /// Same growable array as the agent description collection, but every member locks syncObject.
     /// Only DataMember fields are serialized, the enumerator index among them, so a deserialized
-    /// copy resumes at the same cursor position. GetEnumerator returns this instance, so all
-    /// enumerations share that cursor.
+    /// copy resumes at the same cursor position. GetEnumerator hands out a cursor of its own to each
+    /// enumeration.
     /// </summary>
     [System.Runtime.Serialization.DataContract]
     public class IConversationCollection : ICollection, IEnumerator
@@ -147,9 +147,11 @@ namespace AgentService.Platform.MTS
         /// <returns></returns>
         public IEnumerator GetEnumerator()
         {
-            // Rewinds the one shared cursor for every caller.
-            this.Reset();
-            return this;
+            // Each caller gets a cursor of its own.
+            lock (this.syncObject)
+            {
+                return ((System.Collections.Generic.IEnumerable<IConversation>)new ArraySegment<IConversation>(this.items, 0, this.size)).GetEnumerator();
+            }
         }
 
         /// <summary>
@@ -205,9 +207,9 @@ namespace AgentService.Platform.MTS
                 if (item == null) throw new ArgumentNullException("item", "cannot Add a null item");
                 if (this.size >= items.Length)
                 {
-                    // Grows only when full, to size times incFactor. 10 items with factor 2 become
-                    // 20 slots, with the new item in slot 10.
-                    IConversation[] inTmp = new IConversation[this.size * this.incFactor];
+                    // Grows only when full, to size times incFactor and at least one slot. 10 items
+                    // with factor 2 become 20 slots, with the new item in slot 10.
+                    IConversation[] inTmp = new IConversation[Math.Max(this.size * this.incFactor, this.size + 1)];
                     int i;
                     for (i = 0; i < this.size; i++)
                     {

@@ -140,11 +140,9 @@ namespace AgentService.Platform.Modules
 
             if (tmpFieldD != null)
             {
-                // Names compare by value, but types only by reference, because the object casts
-                // bypass any == overload. Two fields built from the same System.Type by the
-                // constructor above are therefore unequal, even with the same name and access.
+                // Names and type descriptors compare by value.
                 return name == tmpFieldD.Name && 
-                    (object)type == (object)tmpFieldD.Type &&
+                    object.Equals(type, tmpFieldD.Type) &&
                     this.accessType == tmpFieldD.Access; 
             }
         
@@ -157,8 +155,8 @@ namespace AgentService.Platform.Modules
         public override int GetHashCode()
         {
             // Throws NullReferenceException when name or type is null, as after the parameterless
-            // constructor. Fields equal under Equals share name, type reference and access, so
-            // they hash alike.
+            // constructor. Fields equal under Equals share name, type and access, so they hash
+            // alike.
             return accessType.GetHashCode() * name.GetHashCode() * type.GetHashCode();
         }
     }

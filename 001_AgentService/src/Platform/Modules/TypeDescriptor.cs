@@ -62,5 +62,19 @@ namespace AgentService.Platform.Modules
 			foreach ( byte b in name.GetPublicKeyToken() ?? new byte[0] )
 				this.publicKeyToken = ( this.publicKeyToken << 8 ) | b;
 		}
+
+		/// <summary>
+		/// Equal when both name the same type of the same assembly.
+		/// </summary>
+		public override bool Equals ( object obj )
+		{
+			TypeDescriptor other = obj as TypeDescriptor;
+			return other != null && fullTypeName == other.fullTypeName && assemblyName == other.assemblyName && publicKeyToken == other.publicKeyToken;
+		}
+
+		public override int GetHashCode ()
+		{
+			return ( fullTypeName ?? "" ).GetHashCode() ^ publicKeyToken.GetHashCode();
+		}
 	}
 }

@@ -50,7 +50,7 @@ namespace AgentService.Platform.Modules
 
 			if (this.size >= items.Length)
 			{
-				TypeDescriptor[] newItems = new TypeDescriptor[this.size*incFactor];
+				TypeDescriptor[] newItems = new TypeDescriptor[Math.Max(this.size*incFactor, this.size+1)];
 
 				for (i=0; i < size; i++)
 				{

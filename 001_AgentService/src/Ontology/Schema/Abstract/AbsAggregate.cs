@@ -243,9 +243,8 @@ namespace AgentService.Ontology.Schema.Abstract
 		{
             try
             {
-                // The list holds AbsTerm elements, so searching for a string by IndexOf only
-                // matches when an element equals that string.
-                if (elements.IndexOf(name) >= 0) return elements.IndexOf(name);
+                // Names are those of GetNames: "UNNAMED" followed by the element's position.
+                if (name.StartsWith("UNNAMED")) return int.Parse(name.Substring("UNNAMED".Length));
                 throw new OntologyException(name + "isn't a valid index");
             }
 			catch
@@ -289,8 +288,7 @@ namespace AgentService.Ontology.Schema.Abstract
 				for (int i = 0; i < names.Length; i++)
 				{
 					// The names are made up from element positions, for example "UNNAMED0" and
-					// "UNNAMED1" for two elements. They do not work with GetAbsObject, which looks
-					// up elements rather than these names.
+					// "UNNAMED1" for two elements; GetAbsObject and setElement take them back.
 					names[i] = "UNNAMED" + i;
 				}
 				return names;

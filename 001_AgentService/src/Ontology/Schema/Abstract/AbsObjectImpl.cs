@@ -78,8 +78,8 @@ namespace AgentService.Ontology.Schema.Abstract
 				}
 				else
 				{
-					// Handle repeated slots
-					if (!elements.ContainsKey(name)) elements.Add(name, val);
+					// A slot set again takes the new value.
+					elements[name] = val;
 				}
 			}
 			catch (System.Exception e)
