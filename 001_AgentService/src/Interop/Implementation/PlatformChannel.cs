@@ -15,7 +15,7 @@ namespace AgentService.Interop.Implementation
         private byte[] key;
         private TCPAddress address;
         private PlatformClientInfo client;
-        private ChannelState state;
+        private volatile ChannelState state;
         private AgentService.Platform.IPlatformController controller;
         private PlatformChannelDelegate c;
         private bool bAutoClose;
