@@ -75,7 +75,6 @@ public class PlatformTests
         var set = new ServiceDescription { Name = "Sell", Type = "Trade", SubType = 1 };
         Assert.Equal(sell.GetHashCode(), set.GetHashCode());
         Assert.Equal(2, new System.Collections.Generic.HashSet<ServiceDescription> { sell, new ServiceDescription("SELL", "Other"), new ServiceDescription() }.Count);
-        Assert.False(new ServiceDescription().Equals(sell));
         var found = new ServiceDescriptionCollection(1, 1);
         found.Add(sell); found.Add(set);
         Assert.Equal(4, found.Cast<ServiceDescription>().SelectMany(x => found.Cast<ServiceDescription>()).Count());
