@@ -20,7 +20,7 @@ namespace fenvitor.VSVisioEditor
         /// </summary>
         /// <param name="addedToShape">Visio Shape class can not be null</param>
         /// <param name="localRowName">local language row name required can not be null</param>
-        /// <param name="rowNameU">optional universal language row name can not be null</param>
+        /// <param name="rowNameU">optional universal language row name, null or empty for the local name</param>
         /// <param name="labelName">the label for the prompt can not be null</param>
         /// <param name="format">takes a format string, either a record format or a unit or a unit format pair</param>
         /// <param name="sortKey">if set it determines where the row is shown on the visible list of the user interface.</param>
@@ -83,9 +83,10 @@ namespace fenvitor.VSVisioEditor
                 newCell = addedToShape.CellsSRC[(short)VisSectionIndices.visSectionProp, idx, (short)VisCellIndices.visCustPropsAsk];
                 valueInCell.SetCellValueToString(newCell, askOnDrop.ToString(CultureInfo.InvariantCulture));
 
-                // Set the value of the Custom Property to its Universal name
-                newCell = (Cell)addedToShape.CellsU["Prop." + rowNameU];
-                valueInCell.SetCellValueToString(newCell, rowNameU);
+                // Set the value of the Custom Property to its Universal name (the local name when
+                // none is given)
+                newCell = addedToShape.CellsSRC[(short)VisSectionIndices.visSectionProp, idx, (short)VisCellIndices.visCustPropsValue];
+                valueInCell.SetCellValueToString(newCell, newCell.RowNameU);
 
                 returnValue = true;
             }

@@ -95,9 +95,8 @@ namespace fenvitor.VSVisioEditor
             TBXITEMINFO[] itemInfo = new TBXITEMINFO[1];
             itemInfo[0].bstrText = "Agent";
 
-            // This path is relative, so it resolves against the process's current directory rather
-            // than StartupPath like the bitmap above.
-            System.Drawing.Bitmap bmpAgent = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "agent.bmp"));
+            // The icons folder sits in StartupPath like the bitmap above.
+            System.Drawing.Bitmap bmpAgent = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "agent.bmp"));
             // Gray is the background colour given to GetHbitmap for transparent pixels.
             itemInfo[0].hBmp = bmpAgent.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo[0].dwFlags = 2;
@@ -114,7 +113,7 @@ namespace fenvitor.VSVisioEditor
             TBXITEMINFO[] itemInfo2 = new TBXITEMINFO[1];
             itemInfo2[0].bstrText = "Behaviour";
 
-            System.Drawing.Bitmap bmpBehaviour = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "behaviour.bmp"));
+            System.Drawing.Bitmap bmpBehaviour = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "behaviour.bmp"));
             itemInfo2[0].hBmp = bmpBehaviour.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo2[0].dwFlags = 2;
 
@@ -130,7 +129,7 @@ namespace fenvitor.VSVisioEditor
             TBXITEMINFO[] itemInfo3 = new TBXITEMINFO[1];
             itemInfo3[0].bstrText = "Knowledge";
 
-            System.Drawing.Bitmap bmpKnowledge = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "knowledge.bmp"));
+            System.Drawing.Bitmap bmpKnowledge = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "knowledge.bmp"));
             itemInfo3[0].hBmp = bmpKnowledge.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo3[0].dwFlags = 2;
 
@@ -143,7 +142,7 @@ namespace fenvitor.VSVisioEditor
             TBXITEMINFO[] itemInfo4 = new TBXITEMINFO[1];
             itemInfo4[0].bstrText = "Connector";
 
-            System.Drawing.Bitmap bmpConnector = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "connector.bmp"));
+            System.Drawing.Bitmap bmpConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "connector.bmp"));
             itemInfo4[0].hBmp = bmpConnector.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo4[0].dwFlags = 2;
 
@@ -155,7 +154,7 @@ namespace fenvitor.VSVisioEditor
             // Prepare the toolbox item
             TBXITEMINFO[] itemInfo5 = new TBXITEMINFO[1];
 
-            System.Drawing.Bitmap dllConnector = new System.Drawing.Bitmap(System.IO.Path.Combine("icons", "dll.bmp"));
+            System.Drawing.Bitmap dllConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "dll.bmp"));
             itemInfo5[0].bstrText = "Import DLL";
             itemInfo5[0].hBmp = dllConnector.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo5[0].dwFlags = 2;
@@ -311,10 +310,12 @@ namespace fenvitor.VSVisioEditor
             noScribbleMode = true;
             try
             {  
-                // The pane adopts the new name before writing, so later reloads and saves use it.
-                this.fileName = pszFilename;
+                // Save As adopts the new name before writing, so later reloads and saves use it;
+                // Save Copy As (fRemember 0) writes the copy and keeps the current name.
+                if (fRemember != 0)
+                    this.fileName = pszFilename;
 
-                edVisio.OnSaveVisio(this.fileName);
+                edVisio.OnSaveVisio(pszFilename);
             }
             catch (Exception)
             {
@@ -578,6 +579,9 @@ namespace fenvitor.VSVisioEditor
             // The lock is released before the notification HRESULT is checked, so a failed
             // notification still releases it.
             docTableService.UnlockDocument((uint)_VSRDTFLAGS.RDT_ReadLock, docCookie);
+            // The document data comes back with a reference of its own.
+            if (docDataNew != IntPtr.Zero)
+                Marshal.Release(docDataNew);
 
             ErrorHandler.ThrowOnFailure(hr);
         }

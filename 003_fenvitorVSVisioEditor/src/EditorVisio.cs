@@ -81,8 +81,8 @@ namespace fenvitor.VSVisioEditor
         private Shape clickedShape = null;
         /// <summary>
         /// shapeFrom and shapeTo are fields, not locals. ModificaFile overwrites them while
-        /// scanning every connector, so after that scan they no longer hold the connector that
-        /// raised the event.
+        /// scanning every connector glued at both ends, so after that scan they no longer hold
+        /// the connector that raised the event.
         /// </summary>
         private Shape shapeFrom = null;
         private Shape shapeTo = null;
@@ -587,7 +587,8 @@ namespace fenvitor.VSVisioEditor
             Page currentpage = VISIOControl.Window.PageAsObj;
 
             ReflectionDialog refl = new ReflectionDialog();
-            refl.ShowDialog();
+            if (refl.ShowDialog() != DialogResult.OK)
+                return;
             string[] BaseAga = new string[4];
             // Array from the dialog: [0] is the base kind of the chosen type, [1] the shape text,
             // [2] space-separated behaviour names, [3] space-separated knowledge names.
@@ -1338,7 +1339,7 @@ namespace fenvitor.VSVisioEditor
                                 // behaviour adds one.
                                 foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)                            
                                 {
-                                    if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count != 1)
+                                    if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count == 2)
                                     {
 
                                         NC = JI1.Connects.Count;
@@ -1378,7 +1379,7 @@ namespace fenvitor.VSVisioEditor
                                                 {
                                                     NC = JI2.Connects.Count;
 
-                                                    if (NC != 1)
+                                                    if (NC == 2)
                                                     {
                                                         foreach (Connect JI3 in JI2.Connects)
                                                         {
@@ -1452,7 +1453,7 @@ namespace fenvitor.VSVisioEditor
 
                             foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)
                             {
-                                if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count != 1)
+                                if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count == 2)
                                 {
 
                                     NC = JI1.Connects.Count;
@@ -1916,7 +1917,7 @@ namespace fenvitor.VSVisioEditor
                         //Or Knowledge directly connected to behaviour
                         foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)
                         {
-                            if (JI1.Name.StartsWith("Dynamic connector"))
+                            if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count == 2)
                             {
                                 Connects ConFrom1;
                                 ConFrom1 = JI1.Connects;
@@ -2036,7 +2037,7 @@ namespace fenvitor.VSVisioEditor
 
                         foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)
                         {
-                            if (JI1.Name.StartsWith("Dynamic connector"))
+                            if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count == 2)
                             {
                                 Connects ConFrom1;
                                 ConFrom1 = JI1.Connects;
@@ -2189,8 +2190,9 @@ namespace fenvitor.VSVisioEditor
                                     volt.Name = "del";
                                     volt.Delete();
                                     // Clearing the flag keeps AddClass from running on the deleted
-                                    // duplicate.
+                                    // duplicate, which the loop no longer reads.
                                     verTru = false;
+                                    break;
 
                                 }
                             }
@@ -2270,11 +2272,18 @@ namespace fenvitor.VSVisioEditor
 
                     SettingNameObject Name = new SettingNameObject(typeObject, droppedMasterInstance, currentpage);
                     Name.ShowDialog();
-                  
-                    //General details to be added for each type of object
-                    onAddObjectInformation(droppedMasterInstance, typeObject);
-                    //Adding Class
-                    AddClass(droppedMasterInstance);
+
+                    // The property still holds its row name when the dialog was cancelled
+                    ReadNamedCustomProperty NamedCustomProperty = new ReadNamedCustomProperty();
+                    if (NamedCustomProperty.ReadCustomProperty(droppedMasterInstance, "NomeOggettoUnivoco", true) == "NomeOggettoUnivoco")
+                        droppedMasterInstance.Delete();
+                    else
+                    {
+                        //General details to be added for each type of object
+                        onAddObjectInformation(droppedMasterInstance, typeObject);
+                        //Adding Class
+                        AddClass(droppedMasterInstance);
+                    }
                 }  
 
                 //Saving file

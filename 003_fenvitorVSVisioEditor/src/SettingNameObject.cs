@@ -139,8 +139,8 @@ namespace fenvitor.VSVisioEditor
 
         private void ButtonOk_Click(object sender, System.EventArgs e)
         {
-            // The empty check runs before stripping, so input made only of removed characters,
-            // such as "@#", passes it and goes on as an empty name.
+            // Input made only of removed characters, such as "@#", is refused as empty after the
+            // stripping.
             if (textBoxNome.Text != "")
             {
                 this.name = textBoxNome.Text;
@@ -176,6 +176,11 @@ namespace fenvitor.VSVisioEditor
                 this.name = name.Replace(">", "");
                 this.name = name.Replace(",", "");
                 this.name = name.Replace("<", "");
+                if (this.name == "")
+                {
+                    System.Windows.Forms.MessageBox.Show("Insert a valid name for the object");
+                    return;
+                }
 
                 // Every shape on the page is checked, including the one being named, so
                 // re-entering its current name is rejected as a duplicate.

@@ -14,8 +14,8 @@ namespace fenvitor.VSVisioEditor
     {
         #region Private members
         /// <summary>
-        /// The pair fields are kept between iterations and between calls. Each message uses
-        /// whatever they hold when the count reaches 2.
+        /// The pair fields are kept between iterations and between calls. Each message pairs
+        /// the two connects of one connector.
         /// </summary>
         Shape shapeFrom;
         Shape shapeTo;
@@ -41,11 +41,11 @@ namespace fenvitor.VSVisioEditor
                 foreach (Shape obj in pageToWalk.Shapes) // each shape in a page
                 {
                     // Shapes with any other name are treated as connectors, and their Connects
-                    // give the shapes they are glued to. The comparison is exact on the name.
+                    // give the shapes they are glued to. "Agent.2" is an Agent too.
                     Shape theObj = obj as Shape;
                     
                     // a shape that is not an Agent, a Behavior or a Knowledge
-                    if (theObj.Name != "Agent" && (theObj.Name != "Behaviour") && (theObj.Name != "Knowledge"))
+                    if (!theObj.Name.StartsWith("Agent") && !theObj.Name.StartsWith("Behaviour") && !theObj.Name.StartsWith("Knowledge"))
                     {
                         // the Connections rotator for this shape
                         Connects linkTo = theObj.Connects;
@@ -57,14 +57,12 @@ namespace fenvitor.VSVisioEditor
                         {
                             shapeTo = ltTo.ToSheet;
 
-                            // Parity pairs consecutive connects. With 2 connects, the first pass
-                            // leaves 1 (odd), so shapeFrom takes the first target. The second pass
-                            // leaves 0 and the count reaches 2, so the message pairs first and
-                            // second.
+                            // The first connect of each pair gives shapeFrom, the second closes
+                            // the pair; an odd last connect closes none.
                             numOfLinkTo = --numOfLinkTo; // reduce the links to count by one 
                             numOfLinkToCount = ++numOfLinkToCount; // increase the shapeTo / shapeFrom count by one
 
-                            if ((numOfLinkTo % 2) != 0)
+                            if (numOfLinkToCount == 1)
                                 shapeFrom = shapeTo;
 
                             if (numOfLinkToCount == 2)
@@ -90,10 +88,11 @@ namespace fenvitor.VSVisioEditor
                     }
                 }
 
-                // The page-level Connects are paired by the same countdown parity as above,
-                // independent of the per-shape pass.
+                // The page-level Connects are paired per connector (its connects come one after
+                // the other), independent of the per-shape pass; a connector glued at one end
+                // closes no pair.
                 Connects pageConnection = pageToWalk.Connects;
-                int nummer = pageConnection.Count;
+                string lastFrom = null;
                 int numberCONN = 0;
 
                 foreach (Connect con in pageConnection)
@@ -102,10 +101,10 @@ namespace fenvitor.VSVisioEditor
                     string toShapeName = con.ToSheet.Name.ToString();
                     shapeTo = con.ToSheet;
 
-                    nummer = --nummer;
-                    numberCONN = ++numberCONN;
+                    numberCONN = fromShapeName == lastFrom ? ++numberCONN : 1;
+                    lastFrom = fromShapeName;
 
-                    if ((nummer % 2) != 0)
+                    if (numberCONN == 1)
                     {
                         shapeFrom = shapeTo;
                     }

@@ -39,10 +39,11 @@ namespace fenvitor.VSVisioEditor
             DTE2 actualDTE2 = null;
 
             // Stops at the first instance whose Solution.FullName equals the derived path exactly
-            // (ordinal, case-sensitive).
+            // (ordinal, case-sensitive); null when no instance has it open.
             while (Full_SolutionPath != SolutionPath)
             {
-                ide.MoveNext();
+                if (!ide.MoveNext())
+                    return null;
                 string key = (string)ide.Key;
                 EnvDTE.DTE actualDTE = ide.Value as EnvDTE.DTE;
                 Full_SolutionPath = actualDTE.Solution.FullName;
@@ -71,7 +72,8 @@ namespace fenvitor.VSVisioEditor
             // Same search as findSolution, but returns the DTE2 itself.
             while (Full_SolutionPath != SolutionPath)
             {
-                ide.MoveNext();
+                if (!ide.MoveNext())
+                    return null;
                 string key = (string)ide.Key;
                 EnvDTE.DTE actualDTE = ide.Value as EnvDTE.DTE;
                 Full_SolutionPath = actualDTE.Solution.FullName;

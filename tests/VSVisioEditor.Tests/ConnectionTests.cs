@@ -118,6 +118,30 @@ namespace VSVisioEditor.Tests
         }
 
         [Fact]
+        public void DeletingClassesBesideAnUnconnectedConnectorTakesOutTheirEntries()
+        {
+            string root = Devenv.NewSolution();
+            Play(root, "pick Connector", "drop Agent 1 6 A1", "drop Behaviour 4 6 B1", "drop Knowledge 7 6 K1", "drop Knowledge 7 2 K2",
+                "glue Agent Behaviour", "glue Behaviour Knowledge", "glue Behaviour Knowledge.5", "delete Knowledge.5", "delete Behaviour");
+            Assert.Equal("[Serializable]", Attributes(root, "A1"));
+            Assert.Equal("", Links(root));
+        }
+
+        [Fact]
+        public void ConnectorGluedAtOneEndIsNeitherLinkedNorPairedAndWalkListsEveryClass()
+        {
+            string root = Devenv.NewSolution();
+            Play(root, "drop Agent 1 6 A1", "drop Agent 1 2 A2", "drop Behaviour 4 6 B1", "drop Behaviour 4 2 B2", "drop Knowledge 7 6 K1",
+                "glue Knowledge Behaviour", "glue Agent.2 Behaviour.4");
+            // The second connector's end at A2 has come loose in the drawing.
+            File.WriteAllText(Devenv.Drawing(root), File.ReadAllText(Devenv.Drawing(root)).Replace("glue\t2\t4\n", "glue\t\t4\n"));
+            string walk = Play(root, "glue Agent Behaviour.4", "walk")[1];
+            Assert.Equal("[AgentBehaviours(typeof(B2))]|[Serializable]", Attributes(root, "A1"));
+            Assert.Contains("message: Oggetto A2 di Tipo Agent\n", walk);
+            Assert.Contains("message: Hai connesso K1 Con B1\nmessage: Hai connesso A1 Con B2\nshape:", walk);
+        }
+
+        [Fact]
         public void RenamingAClassFileRenamesItsShapeAndRemovingItRemovesTheShape()
         {
             string root = Devenv.NewSolution();

@@ -101,7 +101,14 @@ namespace VSVisioEditor.Tests
         }
 
         [Fact]
-        public void WalkReportsObjectsAndPairsAndFormulaSetsOnlyExistingRows()
+        public void CancelledDropOrImportAddsNoShapeNorClass()
+        {
+            string output = Devenv.Run(Devenv.NewSolution(), "drop Knowledge 3 4 -\npick \"Import DLL\" -");
+            Assert.Equal(Toolbox + "ok\ndialog: Insert Object Name\nok\ndialog: Import DLL\nok\n", output);
+        }
+
+        [Fact]
+        public void WalkReportsObjectsAndPairsAndShapeDataSetsOnlyExistingRowsAndAddsUnnamedOnes()
         {
             string root = Devenv.NewSolution();
             Contains(Devenv.Run(root, "pick Agent A\npick Behaviour B\nglue Agent Behaviour\nwalk"),
@@ -115,6 +122,9 @@ namespace VSVisioEditor.Tests
             properties.SetCustomPropertyFormula(agent, "Missing", "\"x\"");
             Assert.Equal("x", new ReadNamedCustomProperty().ReadCustomProperty(agent, "ObjectDescription", true));
             Assert.Equal(0, agent.get_CellExistsU("Prop.Missing", 0));
+            // A row added without a universal name is known by its local name.
+            Assert.True(new AddingACustomProperty().AddCustomProperty(agent, "Extra", null, "x", VisCellVals.visPropTypeString, "@", "", false, false, ""));
+            Assert.Equal("Extra", new ReadNamedCustomProperty().ReadCustomProperty(agent, "Extra", true));
         }
     }
 }
