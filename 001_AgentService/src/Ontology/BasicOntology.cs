@@ -103,7 +103,7 @@ namespace AgentService.Ontology
                 ConceptSchema schema3 = new ConceptSchema(aid);
                 schema3.Add(aid_name, (TermSchema)GetSchema(BO_string));
                 schema3.Add(aid_addresses, (TermSchema)GetSchema(BO_string), 0, ObjectSchema.unlimited, string_collection);
-                schema3.Add(aid_resolvers, (TermSchema)schema3, 0, ObjectSchema.unlimited);
+                schema3.Add(aid_resolvers, schema3, 0, ObjectSchema.unlimited);
                 Add(schema3, typeof(AID));
                 
                 AgentActionSchema schema = new AgentActionSchema(aclmsg);

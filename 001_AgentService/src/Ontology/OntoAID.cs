@@ -40,7 +40,7 @@ namespace AgentService.Ontology
                     {
                         o = new OntoAID(id.Name);
                         foreach (string s in id.Addresses) 
-                            o.Addresses.Add((String)s);
+                            o.Addresses.Add(s);
                         System.Collections.IEnumerator it = id.Resolvers.GetEnumerator();
                         while (it.MoveNext())
                             o.AddResolvers((AID)it.Current);
@@ -61,7 +61,7 @@ namespace AgentService.Ontology
         {
             try
             {
-                this.Resolvers.Add((AID)OntoAID.Wrap(aid));
+                this.Resolvers.Add(OntoAID.Wrap(aid));
             }
             catch (Exception e)
             {

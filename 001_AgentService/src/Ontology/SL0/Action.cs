@@ -62,8 +62,8 @@ namespace AgentService.Ontology.SL0
 				// abs must be an AbsAgentAction; anything else ends in the OntologyException
 				// below.
 				AbsAgentAction absA = (AbsAgentAction)abs;
-				((AbsConcept)absA).SetAttribute(BasicOntology.action_actor  ,(AbsTerm)onto.FromObject(Actor));
-				((AbsConcept)absA).SetAttribute(BasicOntology.action_action ,(AbsTerm)onto.FromObject(Act));
+				absA.SetAttribute(BasicOntology.action_actor  ,(AbsTerm)onto.FromObject(Actor));
+				absA.SetAttribute(BasicOntology.action_action ,(AbsTerm)onto.FromObject(Act));
 			}
 			catch(Exception) 
 			{

@@ -579,7 +579,7 @@ namespace AgentService.Ontology.Schema
 			try
 			{
                 Facet[] ret = null;
-                String ciName = (string)slotName;
+                String ciName = slotName;
                 // Own slots take priority: if the slot is declared here, only local facets are
                 // returned and parent facets are ignored.
                 if (GetOwnSlot(ciName) != null)

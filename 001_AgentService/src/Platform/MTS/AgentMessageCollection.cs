@@ -63,15 +63,15 @@ namespace AgentService.Platform.MTS {
             if (array == null)
                 throw new ArgumentNullException("array", "the argument cannot be null");
             if (index < 0)
-                throw new ArgumentOutOfRangeException("index", (object)index, "the index must be >= 0");
+                throw new ArgumentOutOfRangeException("index", index, "the index must be >= 0");
             if (array.Length <= index)
-                throw new ArgumentOutOfRangeException("index", (object)index, "index is greater then array Size");
+                throw new ArgumentOutOfRangeException("index", index, "index is greater then array Size");
             // The target needs room from index through index+Count-1. For example, Count 3 at
             // index 2 needs Length of at least 5.
             if (array.Length < (index + this.size))
-                throw new ArgumentOutOfRangeException("index", (object)index, "the index value is too forward for the insertion of the elements in the collection");
+                throw new ArgumentOutOfRangeException("index", index, "the index value is too forward for the insertion of the elements in the collection");
             if (array.Rank != 1)
-                throw new ArgumentOutOfRangeException("array", (object)array, "the array has more than one dimension");
+                throw new ArgumentOutOfRangeException("array", array, "the array has more than one dimension");
             for (int i = 0; i < this.size; i++) {
                 array.SetValue(this.items[i], index + i);
             }

@@ -41,7 +41,7 @@ namespace AgentService.Ontology.Schema.Abstract
 			{
 				// Terms go through the same store as other values, so the first value set under a
 				// name wins.
-				base.SetAttribute(name, (AbsObject) val);
+				base.SetAttribute(name, val);
 			}
 			catch (System.Exception e)
 			{
