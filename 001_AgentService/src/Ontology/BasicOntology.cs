@@ -210,13 +210,11 @@ namespace AgentService.Ontology
                 }
                 if (obj is TrueProposition)
                 {
-                    AbsPredicate predicate = new AbsPredicate(true_proposition);
-                    return predicate;
+                    return new AbsPredicate(true_proposition);
                 }
                 if (obj is FalseProposition)
                 {
-                    AbsPredicate predicate2 = new AbsPredicate(false_proposition);
-                    return predicate2;
+                    return new AbsPredicate(false_proposition);
                 }
                 if (obj is Done)
                 {

@@ -116,7 +116,6 @@ namespace AgentService.Ontology.Schema
 		{
 			try
 			{
-				string slotName = name;
 				// Slots and slotNames are created together on the first Add, so a schema with no
 				// slots keeps both null and every reader must check for null.
 				if (slots == null)
@@ -125,17 +124,17 @@ namespace AgentService.Ontology.Schema
 					slotNames = new ArrayList();
 				}
 				// A null slot name is ignored without an error, since Hashtable rejects null keys.
-				if (slotName != null)
+				if (name != null)
 				{
 					// slotNames keeps declaration order, which GetNames and validation follow; the
 					// hashtable itself has no order.
-					if (!slots.ContainsKey(slotName))
+					if (!slots.ContainsKey(name))
 					{
-						slotNames.Add(slotName);
+						slotNames.Add(name);
 					}
 					// Adding an existing name again makes Hashtable.Add throw, which is rethrown
 					// as an OntologyException, so slots cannot be redefined.
-					slots.Add(slotName, new SlotDescriptor(name, slotSchema, optionality));
+					slots.Add(name, new SlotDescriptor(name, slotSchema, optionality));
 				}
 			}
 			catch (System.Exception e)
@@ -251,18 +250,17 @@ namespace AgentService.Ontology.Schema
                 // inherited slot name.
                 if (ContainsSlot(slotName))
                 {
-                    string slotKey = slotName;
                     if (facets == null)
                     {
                         facets = new Hashtable();
                     }
                     // Facets are stored per slot name in insertion order and all of them run
                     // during validation.
-                    ArrayList slotFacets = (ArrayList)facets[slotKey];
+                    ArrayList slotFacets = (ArrayList)facets[slotName];
                     if (slotFacets == null)
                     {
                         slotFacets = new ArrayList();
-                        facets.Add(slotKey, slotFacets);
+                        facets.Add(slotName, slotFacets);
                     }
                     slotFacets.Add(f);
                 }
@@ -579,14 +577,13 @@ namespace AgentService.Ontology.Schema
 			try
 			{
                 Facet[] ret = null;
-                String ciName = slotName;
                 // Own slots take priority: if the slot is declared here, only local facets are
                 // returned and parent facets are ignored.
-                if (GetOwnSlot(ciName) != null)
+                if (GetOwnSlot(slotName) != null)
                 {
                     if (facets != null)
                     {
-                        ArrayList v = (ArrayList)facets[ciName];
+                        ArrayList v = (ArrayList)facets[slotName];
                         if (v != null)
                         {
                             ret = new Facet[v.Count];

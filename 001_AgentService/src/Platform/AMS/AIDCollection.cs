@@ -244,7 +244,6 @@ namespace AgentService.Platform.AMS
 			// Combined count. For example, 8 + 5 = 13, and the array grows to exactly 13 when 13
 			// is not below the current capacity.
 			actSize = this.size + items.size;
-			i = 0;
 
 			if (actSize >= this.items.Length)
 			{

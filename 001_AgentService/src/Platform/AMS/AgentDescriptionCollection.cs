@@ -231,12 +231,12 @@ namespace AgentService.Platform.AMS
             // A null AID removes nothing and raises no error.
             if (item != null)
             {
-                int pos, oldPos, newSize;
+                int oldPos, newSize;
 
                 // oldPos equal to size means no match has been found yet. Once it points at the
                 // first match, every later item is copied one slot left, so only that first match
                 // is dropped. Example: [A, B, C, D] without B becomes [A, C, D] with size 3.
-                oldPos = pos = newSize = this.size;
+                oldPos = newSize = this.size;
                 for (int i = 0; i < this.size; i++)
                 {
                     if (this.items[i].AID.Equals(item) && oldPos == this.size)

@@ -72,8 +72,7 @@ namespace AgentService.Platform.MTS
 		public void Add(string itemId, object instance)
 		{
 			// The instance must not be null, because its runtime type is recorded in the item.
-			Type t = instance.GetType();
-			MessageBodyItem item = new MessageBodyItem(itemId,t,instance);
+			MessageBodyItem item = new MessageBodyItem(itemId,instance.GetType(),instance);
 			this.bodyItems.Add(item);
 		}
 
