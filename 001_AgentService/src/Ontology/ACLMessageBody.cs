@@ -327,7 +327,7 @@ namespace AgentService.Ontology
 
                 }
                 // Unknown names give -1, the value of UNKNOWN.
-                return -1;
+                return ACLMessageBody.UNKNOWN;
             }
             catch (Exception e)
             {
