@@ -299,13 +299,13 @@ namespace AgentService.Ontology.Schema
 		{
 			try
 			{
-                ArrayList v = new ArrayList();
+                ArrayList names = new ArrayList();
                 // Names come in depth-first order, parent slots before own slots; a name declared
                 // in several schemas is listed once per declaration.
-                FillAllSlotNames(v);
-                string[] ret = new string[v.Count];
+                FillAllSlotNames(names);
+                string[] ret = new string[names.Count];
                 int i = 0;
-                foreach (string str in v)
+                foreach (string str in names)
                     ret[i++] = str;
                 return ret;            
 			}
@@ -391,8 +391,8 @@ namespace AgentService.Ontology.Schema
 		/// <summary>
 		/// It returns all the names of each SlotNames one by one
 		/// </summary>
-		/// <param name="v">a vector where set all the SlotNames</param>
-		private void FillAllSlotNames(ArrayList v)
+		/// <param name="names">a vector where set all the SlotNames</param>
+		private void FillAllSlotNames(ArrayList names)
 		{
 			try
 			{
@@ -407,14 +407,14 @@ namespace AgentService.Ontology.Schema
 						ObjectSchemaImpl castObjectSchema = (ObjectSchemaImpl) s;
 						
 						// call FillAllSlotNames for filling
-						castObjectSchema.FillAllSlotNames(v);
+						castObjectSchema.FillAllSlotNames(names);
 					}
 				}
 				if (slotNames != null)
 				{
 					foreach (string scName in slotNames)
 					{
-						v.Add(scName);
+						names.Add(scName);
 					}
 				}
 			}
@@ -583,11 +583,11 @@ namespace AgentService.Ontology.Schema
                 {
                     if (facets != null)
                     {
-                        ArrayList v = (ArrayList)facets[slotName];
-                        if (v != null)
+                        ArrayList slotFacets = (ArrayList)facets[slotName];
+                        if (slotFacets != null)
                         {
-                            ret = new Facet[v.Count];
-                            for (int i = 0; i < v.Count; ++i) ret[i] = (Facet)v[i];
+                            ret = new Facet[slotFacets.Count];
+                            for (int i = 0; i < slotFacets.Count; ++i) ret[i] = (Facet)slotFacets[i];
                         }
                     }
                 }
@@ -612,17 +612,17 @@ namespace AgentService.Ontology.Schema
 		/// <summary>
 		/// It Gets the value of the key name in the Hashtable slots
 		/// </summary>
-		/// <param name="ciName">a string that represents the name of a slot</param>
+		/// <param name="slotName">a string that represents the name of a slot</param>
 		/// <returns>
 		/// an object containing all the SlotDescriptor obejcts with the relative name and associated to them a value of the schema and an integer value for the optionality 
 		/// </returns>
-		private SlotDescriptor GetOwnSlot(string ciName)
+		private SlotDescriptor GetOwnSlot(string slotName)
 		{
 			try
 			{
 				if (slots != null)
 				{
-					return (SlotDescriptor)slots[ciName];
+					return (SlotDescriptor)slots[slotName];
 				}
 				return null;
 			}
@@ -633,25 +633,25 @@ namespace AgentService.Ontology.Schema
 		}
 		
 		/// <summary>
-		/// It returns the value of the relative terms associated to the key ciName in the Hashtable getOwnSlot
+		/// It returns the value of the relative terms associated to the key slotName in the Hashtable getOwnSlot
 		/// </summary>
-		/// <param name="ciName">the name of a term</param>
+		/// <param name="slotName">the name of a term</param>
 		/// <returns>
-		///  the value of the hashtable get(ciName) 
+		///  the value of the hashtable get(slotName) 
 		/// </returns>
-		private SlotDescriptor GetSlot(string ciName)
+		private SlotDescriptor GetSlot(string slotName)
 		{
 			try
 			{
-				SlotDescriptor s = GetOwnSlot(ciName);
+				SlotDescriptor s = GetOwnSlot(slotName);
 				if (s == null)
 				{
 					if (superSchemas != null)
 					{
 						for (int i = 0; i < superSchemas.Count; ++i)
 						{
-							ObjectSchemaImpl v = (ObjectSchemaImpl) superSchemas[i];
-							s = v.GetSlot(ciName);
+							ObjectSchemaImpl superSchema = (ObjectSchemaImpl) superSchemas[i];
+							s = superSchema.GetSlot(slotName);
 							if (s != null)
 							{
 								break;
@@ -663,7 +663,7 @@ namespace AgentService.Ontology.Schema
 			}
 			catch (System.Exception e)
 			{
-				throw new OntologyException("Unable to get slot " + ciName + ": " + e.ToString());
+				throw new OntologyException("Unable to get slot " + slotName + ": " + e.ToString());
 			}
 		}
 		
@@ -755,10 +755,10 @@ namespace AgentService.Ontology.Schema
 					valid = true;
 					if (facets != null)
 					{
-                        ArrayList v = (ArrayList)facets[slotName];
-                        if (v != null)
+                        ArrayList slotFacets = (ArrayList)facets[slotName];
+                        if (slotFacets != null)
                         {
-                            foreach (Facet f in v)
+                            foreach (Facet f in slotFacets)
                                 f.Validate(val, onto);
                         }
                     }
@@ -770,18 +770,18 @@ namespace AgentService.Ontology.Schema
 					if (superSchemas != null)
 					{
 						// Vector items are ObjSchema	
-						foreach (ObjectSchema v in superSchemas)
+						foreach (ObjectSchema superSchema in superSchemas)
 						{
-							ObjectSchemaImpl castObjectSchema = (ObjectSchemaImpl) v;
+							ObjectSchemaImpl castObjectSchema = (ObjectSchemaImpl) superSchema;
 							if (castObjectSchema.Validate(slotName, val, onto))
 							{
 								valid = true;
 								if (facets != null)
 								{
-									ArrayList vec = (ArrayList)facets[slotName];
-									if (vec != null)
+									ArrayList slotFacets = (ArrayList)facets[slotName];
+									if (slotFacets != null)
 									{
-										foreach (Facet f in vec)
+										foreach (Facet f in slotFacets)
 										{
 											f.Validate(val, onto);
 										}
