@@ -100,47 +100,47 @@ namespace AgentService.Ontology
                 Add(new AggregateSchema(string_collection), typeof(List<string>));
                 Add(ContentElementListSchema.GetBaseSchema(), typeof(ContentElementList));
                 
-                ConceptSchema schema3 = new ConceptSchema(aid);
-                schema3.Add(aid_name, (TermSchema)GetSchema(BO_string));
-                schema3.Add(aid_addresses, (TermSchema)GetSchema(BO_string), 0, ObjectSchema.unlimited, string_collection);
-                schema3.Add(aid_resolvers, schema3, 0, ObjectSchema.unlimited);
-                Add(schema3, typeof(AID));
+                ConceptSchema aidSchema = new ConceptSchema(aid);
+                aidSchema.Add(aid_name, (TermSchema)GetSchema(BO_string));
+                aidSchema.Add(aid_addresses, (TermSchema)GetSchema(BO_string), 0, ObjectSchema.unlimited, string_collection);
+                aidSchema.Add(aid_resolvers, aidSchema, 0, ObjectSchema.unlimited);
+                Add(aidSchema, typeof(AID));
                 
-                AgentActionSchema schema = new AgentActionSchema(aclmsg);
-                schema.Add(aclmsg_sender, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.mandatory);
-                schema.Add(aclmsg_receivers, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_reply_to, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_language, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_ontology, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_protocol, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_in_reply_to, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_reply_with, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_conversation_id, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_reply_by, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_content, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                schema.Add(aclmsg_encoding, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
-                Add(schema, typeof(ACLMessageBody));
+                AgentActionSchema aclmsgSchema = new AgentActionSchema(aclmsg);
+                aclmsgSchema.Add(aclmsg_sender, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.mandatory);
+                aclmsgSchema.Add(aclmsg_receivers, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_reply_to, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_language, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_ontology, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_protocol, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_in_reply_to, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_reply_with, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_conversation_id, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_reply_by, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_content, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                aclmsgSchema.Add(aclmsg_encoding, (PrimitiveSchema)GetSchema(BO_string), ObjectSchema.optional);
+                Add(aclmsgSchema, typeof(ACLMessageBody));
 
-                PredicateSchema schema4 = new PredicateSchema(true_proposition);
-                Add(schema4, typeof(TrueProposition));
-                PredicateSchema schema5 = new PredicateSchema(false_proposition);
-                Add(schema5, typeof(FalseProposition));
-                AgentActionSchema schema6 = new AgentActionSchema(action);
-                schema6.Add(action_actor, (TermSchema)GetSchema(aid));
-                schema6.Add(action_action, (TermSchema)ConceptSchema.GetBaseSchema());
-                Add(schema6, typeof(Action));
-                PredicateSchema schema7 = new PredicateSchema(done);
-                schema7.Add(done_action, (AgentActionSchema)AgentActionSchema.GetBaseSchema());
-                schema7.Add(done_condition, (PredicateSchema)PredicateSchema.GetBaseSchema(), ObjectSchema.optional);
-                Add(schema7, typeof(Done));
-                PredicateSchema schema8 = new PredicateSchema(result);
-                schema8.Add(result_action, (AgentActionSchema)AgentActionSchema.GetBaseSchema());
-                schema8.Add(result_value, (TermSchema)TermSchema.GetBaseSchema());
-                Add(schema8, typeof(Result));
-                PredicateSchema schema9 = new PredicateSchema(equals);
-                schema9.Add(equals_left, TermSchema.GetBaseSchema());
-                schema9.Add(equals_right, TermSchema.GetBaseSchema());
-                Add(schema9, typeof(Equals));
+                PredicateSchema trueSchema = new PredicateSchema(true_proposition);
+                Add(trueSchema, typeof(TrueProposition));
+                PredicateSchema falseSchema = new PredicateSchema(false_proposition);
+                Add(falseSchema, typeof(FalseProposition));
+                AgentActionSchema actionSchema = new AgentActionSchema(action);
+                actionSchema.Add(action_actor, (TermSchema)GetSchema(aid));
+                actionSchema.Add(action_action, (TermSchema)ConceptSchema.GetBaseSchema());
+                Add(actionSchema, typeof(Action));
+                PredicateSchema doneSchema = new PredicateSchema(done);
+                doneSchema.Add(done_action, (AgentActionSchema)AgentActionSchema.GetBaseSchema());
+                doneSchema.Add(done_condition, (PredicateSchema)PredicateSchema.GetBaseSchema(), ObjectSchema.optional);
+                Add(doneSchema, typeof(Done));
+                PredicateSchema resultSchema = new PredicateSchema(result);
+                resultSchema.Add(result_action, (AgentActionSchema)AgentActionSchema.GetBaseSchema());
+                resultSchema.Add(result_value, (TermSchema)TermSchema.GetBaseSchema());
+                Add(resultSchema, typeof(Result));
+                PredicateSchema equalsSchema = new PredicateSchema(equals);
+                equalsSchema.Add(equals_left, TermSchema.GetBaseSchema());
+                equalsSchema.Add(equals_right, TermSchema.GetBaseSchema());
+                Add(equalsSchema, typeof(Equals));
             }
             catch (Exception exception)
             {
@@ -218,27 +218,27 @@ namespace AgentService.Ontology
                 }
                 if (obj is Done)
                 {
-                    AbsPredicate predicate3 = new AbsPredicate(done);
-                    predicate3.SetAttribute(done_action, (AbsAgentAction)referenceOnto.FromObject(((Done)obj).Action));
+                    AbsPredicate predicate = new AbsPredicate(done);
+                    predicate.SetAttribute(done_action, (AbsAgentAction)referenceOnto.FromObject(((Done)obj).Action));
                     if (((Done)obj).Condition != null)
                     {
-                        predicate3.SetAttribute(done_condition, (AbsPredicate)referenceOnto.FromObject(((Done)obj).Condition));
+                        predicate.SetAttribute(done_condition, (AbsPredicate)referenceOnto.FromObject(((Done)obj).Condition));
                     }
-                    return predicate3;
+                    return predicate;
                 }
                 if (obj is Result)
                 {
-                    AbsPredicate predicate4 = new AbsPredicate(result);
-                    predicate4.SetAttribute(result_action, (AbsAgentAction)referenceOnto.FromObject(((Result)obj).Action));
-                    predicate4.SetAttribute(result_value, (AbsTerm)referenceOnto.FromObject(((Result)obj).Value));
-                    return predicate4;
+                    AbsPredicate predicate = new AbsPredicate(result);
+                    predicate.SetAttribute(result_action, (AbsAgentAction)referenceOnto.FromObject(((Result)obj).Action));
+                    predicate.SetAttribute(result_value, (AbsTerm)referenceOnto.FromObject(((Result)obj).Value));
+                    return predicate;
                 }
                 if (obj is Equals)
                 {
-                    AbsPredicate predicate5 = new AbsPredicate(equals);
-                    predicate5.SetAttribute(equals_left, (AbsTerm)referenceOnto.FromObject(((Equals)obj).Left));
-                    predicate5.SetAttribute(equals_right, (AbsTerm)referenceOnto.FromObject(((Equals)obj).Right));
-                    return predicate5;
+                    AbsPredicate predicate = new AbsPredicate(equals);
+                    predicate.SetAttribute(equals_left, (AbsTerm)referenceOnto.FromObject(((Equals)obj).Left));
+                    predicate.SetAttribute(equals_right, (AbsTerm)referenceOnto.FromObject(((Equals)obj).Right));
+                    return predicate;
                 }
                 if (obj is Action)
                 {

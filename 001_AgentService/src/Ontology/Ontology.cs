@@ -228,9 +228,9 @@ namespace AgentService.Ontology
                     {
                         if (obj is ArrayList)
                         {
-                            foreach (object obj2 in (ArrayList)obj)
+                            foreach (object element in (ArrayList)obj)
                             {
-                                CheckIsTerm(obj2);
+                                CheckIsTerm(element);
                             }
                             return;
                         }
@@ -261,10 +261,10 @@ namespace AgentService.Ontology
                 int index = 0;
                 while (index < Base.Length)
                 {
-                    AbsObject obj3 = Base[index].FromObject(obj, globalOnto);
-                    if (obj3 != null)
+                    AbsObject abs = Base[index].FromObject(obj, globalOnto);
+                    if (abs != null)
                     {
-                        return obj3;
+                        return abs;
                     }
                     index++;
                 }

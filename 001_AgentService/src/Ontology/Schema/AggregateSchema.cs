@@ -97,12 +97,12 @@ namespace AgentService.Ontology.Schema
 				}
 				
 				// gets the AbsAggregate object of ontologies
-				AbsAggregate aa = (AbsAggregate) abs;
+				AbsAggregate aggregate = (AbsAggregate) abs;
 				
 				// fill all different schema object into its element type
-				for (int i = 0; i < aa.Size(); ++i)
+				for (int i = 0; i < aggregate.Size(); ++i)
 				{
-					AbsTerm element = aa.getElement(i);
+					AbsTerm element = aggregate.getElement(i);
 					
 					// take the absolu object
 					ObjectSchema elementSchema = onto.GetSchema(element.GetTypeName());
