@@ -17,7 +17,7 @@ namespace AgentService.Interop.Implementation
         private PlatformClientInfo client;
         private volatile ChannelState state;
         private AgentService.Platform.IPlatformController controller;
-        private PlatformChannelDelegate c;
+        private PlatformChannelDelegate channelError;
         private bool bAutoClose;
         
         private PlatformBinder binder;
@@ -52,9 +52,9 @@ namespace AgentService.Interop.Implementation
         public event PlatformChannelDelegate ChannelError
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            add { c += value; }
+            add { channelError += value; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            remove { c -= value; }
+            remove { channelError -= value; }
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace AgentService.Interop.Implementation
                     /* Connection error */
                     state = ChannelState.FailConnect;
                 }
-                PlatformChannelDelegate handler = c;
+                PlatformChannelDelegate handler = channelError;
                 if (handler != null)
                     handler(this, new PlatformChannelEventArgs(e));
                 if (bAutoClose)
