@@ -136,14 +136,14 @@ namespace AgentService.Platform.Modules
         /// <returns>true if obj equals the type and value of this instance; otherwise, false.</returns>
         public override bool Equals(object obj)
         {
-            FieldDescriptor tmpFieldD	= obj as FieldDescriptor;
+            FieldDescriptor other	= obj as FieldDescriptor;
 
-            if (tmpFieldD != null)
+            if (other != null)
             {
                 // Names and type descriptors compare by value.
-                return name == tmpFieldD.Name && 
-                    object.Equals(type, tmpFieldD.Type) &&
-                    this.accessType == tmpFieldD.Access; 
+                return name == other.Name && 
+                    object.Equals(type, other.Type) &&
+                    this.accessType == other.Access; 
             }
         
             return false;
