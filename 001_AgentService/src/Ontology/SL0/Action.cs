@@ -19,9 +19,9 @@ namespace AgentService.Ontology.SL0
 			act =null;
 		}
 
-		public Action(AID id, Concept a) 
+		public Action(AID actor, Concept act) 
 		{
-			Act=a; Actor=id;
+			Act=act; Actor=actor;
 		}
 
 		// Property accessor

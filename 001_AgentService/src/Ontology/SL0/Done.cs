@@ -39,8 +39,8 @@ namespace AgentService.Ontology.SL0 {
 		/// <summary>
 		/// Only the action is set. Condition stays at its default of null.
 		/// </summary>
-		public Done(AgentService.Ontology.Interfaces.Concept a) {
-      this.Action = a;
+		public Done(AgentService.Ontology.Interfaces.Concept action) {
+      this.Action = action;
     }
 	}
 }

@@ -21,9 +21,9 @@ namespace AgentService.Ontology.SL0
 			this.val = null;
 		}
 
-		public Result(Concept a, object v)
+		public Result(Concept action, object value)
 		{
-			Action=a; Value=v;
+			Action=action; Value=value;
 		}
 
 		// Property accessor
@@ -79,10 +79,10 @@ namespace AgentService.Ontology.SL0
 			}
 		}
 
-		public void setItems(ArrayList l)
+		public void setItems(ArrayList items)
 		{
 			// The list becomes the value itself, so a later getItems returns this same object.
-			Value = l;
+			Value = items;
 		}
 
 	}

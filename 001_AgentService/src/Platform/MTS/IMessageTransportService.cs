@@ -7,7 +7,7 @@ namespace AgentService.Platform.MTS
     /// <summary>
     /// an event that describes the arrived messages to be dispatched
     /// </summary>
-    public delegate void NewMessagesHandler(IConversation c);	
+    public delegate void NewMessagesHandler(IConversation conversation);	
 
 
 
