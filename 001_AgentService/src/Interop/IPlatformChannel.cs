@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Security.Authentication;
 
 using AgentService.Platform;
 
@@ -99,11 +100,13 @@ namespace AgentService.Interop
 
     /// <summary>
     /// A persistent connection with the device's platform
+    /// Encapsulates an interoperation channel with a Distributed Agent Platform service.
     /// </summary>
     public interface IPlatformChannel
     {
         /// <summary>
         /// Channel state change event handler
+        /// Channel Error event.
         /// </summary>
         event PlatformChannelDelegate ChannelError;
 
@@ -124,6 +127,7 @@ namespace AgentService.Interop
 
         /// <summary>
         /// Gets the current channel state
+        /// Return the actual platform channel stte.
         /// </summary>
         ChannelState State
         {
@@ -140,16 +144,19 @@ namespace AgentService.Interop
         /// <summary>
         /// Gets or sets a watchdog flag that determines whether the channel
         /// must be automatically closed when an error is reported
+        /// Gets or sets the auto close on error.
         /// </summary>
         bool AutoCloseOnError { get; set; }
 
         /// <summary>
         /// Attempts to reconnect a disconnected channel
+        /// Tries to reconnect the broken platform channel.
         /// </summary>
         void Reconnect();
 
         /// <summary>
         /// Closes this channel
+        /// Close this interop channel.
         /// </summary>
         void Close();
     }
