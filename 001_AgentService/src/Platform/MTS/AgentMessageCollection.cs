@@ -181,7 +181,6 @@ namespace AgentService.Platform.MTS {
 		 * Removes all item in the collection
 		 */
         public void Clear() {
-            this.items = null;
             // Capacity drops back to the default. The enumerator position is not reset.
             this.items = new AgentMessage[InitialDimension];
             this.size = 0;
