@@ -157,23 +157,23 @@ namespace AgentService.Platform.AMS
 		{
 			if (item != null)
 			{
-				int actSize = this.size;
+				int oldPos = this.size;
 				int newSize = this.size;
 
 				for (int i=0; i<this.size; i++)
 				{
 					// Uses Equals, so an equal AID that is a different object still matches.
-					if (this.items[i].Equals(item) && actSize == this.size)
+					if (this.items[i].Equals(item) && oldPos == this.size)
 					{
 						// only the first occurrence of the item is removed
-						actSize = i;
+						oldPos = i;
 						newSize--;
 					}
 					// Once the match is found, each later item shifts one slot left to close the
 					// gap.
-					if (actSize < i)
+					if (oldPos < i)
 					{
-						items[actSize++] = this.items[i];
+						items[oldPos++] = this.items[i];
 					}
 				}
 

@@ -157,22 +157,22 @@ namespace AgentService.Platform.DF
 		{
 			if (item != null)
 			{
-				int actSize = this.size;
+				int oldPos = this.size;
 				int newSize = this.size;
 
 				for (int i=0; i<this.size; i++)
 				{
 					// Matches by reference, not by Equals, unlike AIDCollection.
-					if (this.items[i] == item && actSize == this.size)
+					if (this.items[i] == item && oldPos == this.size)
 					{
 						// only the first occurrence of the item is removed
-						actSize = i;
+						oldPos = i;
 						newSize--;
 					}
 					// After the first match, later items move one slot left.
-					if (actSize < i)
+					if (oldPos < i)
 					{
-						items[actSize++] = this.items[i];
+						items[oldPos++] = this.items[i];
 					}
 				}
 

@@ -153,28 +153,28 @@ namespace AgentService.Platform.MTS {
             if (item != null)
             {
                 // Removes only the first matching element and shifts the later ones down by one.
-                // realsize records where the match was, and extsize is the new count.
-                int realsize = size;
-                int extsize = size;
+                // oldPos records where the match was, and newSize is the new count.
+                int oldPos = size;
+                int newSize = size;
                 for (int i = 0; i < size; i++)
                 {
-                    if (this.items[i].Equals(item) && realsize == size)
+                    if (this.items[i].Equals(item) && oldPos == size)
                     {
-                        realsize = i;
-                        extsize--;
+                        oldPos = i;
+                        newSize--;
                     }
-                    if (realsize < i)
+                    if (oldPos < i)
                     {
-                        this.items[realsize++] = this.items[i];
+                        this.items[oldPos++] = this.items[i];
                     }
                 }
-                if (size > extsize)
+                if (size > newSize)
                 {
                     // Clears the last slot, which is now a duplicate, so the array does not keep a
                     // reference to it.
                     this.items[size - 1] = null;
                 }
-                size = extsize;
+                size = newSize;
             }
         }
         /** 
