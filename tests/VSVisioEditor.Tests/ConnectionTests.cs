@@ -7,7 +7,7 @@ using Xunit;
 
 namespace VSVisioEditor.Tests
 {
-    // Issue 7: links, deletions, Import DLL and the project's file events, played through the devenv program.
+    // Links, deletions, Import DLL and the project's file events, played through the devenv program.
     public class ConnectionTests
     {
         // Lib.dll: agent template RA with behaviours RB1 (knowledge RK1), RB2 (knowledge RK2) and knowledges RK1, RK2.

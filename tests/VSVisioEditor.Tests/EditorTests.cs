@@ -8,7 +8,7 @@ using Xunit;
 
 namespace VSVisioEditor.Tests
 {
-    // Issue 6: the editor opens, saves, and turns toolbox picks and drops into shapes and classes.
+    // The editor opens, saves, and turns toolbox picks and drops into shapes and classes.
     public class EditorTests
     {
         const string Toolbox = "tab: AgentService Platform\nitem: Agent\nitem: Behaviour\nitem: Knowledge\nitem: Connector\nitem: Import DLL\n";
