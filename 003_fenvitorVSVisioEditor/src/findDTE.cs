@@ -28,11 +28,11 @@ namespace fenvitor.VSVisioEditor
             // unchanged.
             string SolutionPath = PathVSD.Replace("\\PlatformDiagram\\AgentServicePlatformFile.vsd", ".sln");
             
-            Hashtable ht;
+            Hashtable ideInstances;
 
-            ht = Msdev.GetIDEInstances(false);
+            ideInstances = Msdev.GetIDEInstances(false);
 
-            IDictionaryEnumerator ide = ht.GetEnumerator();
+            IDictionaryEnumerator ide = ideInstances.GetEnumerator();
 
             string Full_SolutionPath = "";
 
@@ -44,14 +44,12 @@ namespace fenvitor.VSVisioEditor
             {
                 if (!ide.MoveNext())
                     return null;
-                string key = (string)ide.Key;
                 EnvDTE.DTE actualDTE = ide.Value as EnvDTE.DTE;
                 Full_SolutionPath = actualDTE.Solution.FullName;
                 actualDTE2 = (EnvDTE80.DTE2)actualDTE;
             }
             
-            Solution2 sol = (Solution2)actualDTE2.Solution; 
-            return sol;
+            return (Solution2)actualDTE2.Solution;
         }
 
         public DTE2 FindDTE2(string PathVSD)
@@ -59,11 +57,11 @@ namespace fenvitor.VSVisioEditor
 
             string SolutionPath = PathVSD.Replace("\\PlatformDiagram\\AgentServicePlatformFile.vsd", ".sln");
 
-            Hashtable ht;
+            Hashtable ideInstances;
 
-            ht = Msdev.GetIDEInstances(false);
+            ideInstances = Msdev.GetIDEInstances(false);
 
-            IDictionaryEnumerator ide = ht.GetEnumerator();
+            IDictionaryEnumerator ide = ideInstances.GetEnumerator();
 
             string Full_SolutionPath = "";
 
@@ -74,7 +72,6 @@ namespace fenvitor.VSVisioEditor
             {
                 if (!ide.MoveNext())
                     return null;
-                string key = (string)ide.Key;
                 EnvDTE.DTE actualDTE = ide.Value as EnvDTE.DTE;
                 Full_SolutionPath = actualDTE.Solution.FullName;
                 actualDTE2 = (EnvDTE80.DTE2)actualDTE;
