@@ -51,7 +51,7 @@ namespace fenvitor.VSVisioEditor
                 valueInCell = new StringValueInCell();
                 // The new row's index addresses every cell written below, so the row must be added
                 // before any of them are set.
-                idx = (short)addedToShape.AddNamedRow((short)VisSectionIndices.visSectionProp, localRowName, 0);
+                idx = addedToShape.AddNamedRow((short)VisSectionIndices.visSectionProp, localRowName, 0);
                 newCell = addedToShape.CellsSRC[(short)VisSectionIndices.visSectionProp, idx, (short)VisCellIndices.visCustPropsPrompt];
                 valueInCell.SetCellValueToString(newCell, prompt);
 

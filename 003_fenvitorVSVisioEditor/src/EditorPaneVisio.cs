@@ -168,7 +168,7 @@ namespace fenvitor.VSVisioEditor
         {
             get
             {
-                return (IWin32Window)edVisio;
+                return edVisio;
             }
         }
 

@@ -272,7 +272,7 @@ namespace fenvitor.VSVisioEditor
         /// <param name="OldName"></param>
          private void ProjItemsEvents_ItemRenamed(EnvDTE.ProjectItem ProjectItem, string OldName)
         {
-            string NomeFile = ProjectItem.Name.ToString();
+            string NomeFile = ProjectItem.Name;
             // Shapes store the class name without the extension. Both names are stripped of ".cs"
             // so they can be compared with the NomeOggettoUnivoco property.
             string NomeNuovo = NomeFile.Replace(".cs", "");
@@ -307,7 +307,7 @@ namespace fenvitor.VSVisioEditor
         /// <param name="ProjectItem"></param>
          private void ProjItemsEvents_ItemRemoved(EnvDTE.ProjectItem ProjectItem)
         {
-            string NomeFile = ProjectItem.Name.ToString();
+            string NomeFile = ProjectItem.Name;
             // Matches the file name without ".cs" against each class shape's NomeOggettoUnivoco.
             string NomeRimosso = NomeFile.Replace(".cs", "");
 
@@ -324,7 +324,7 @@ namespace fenvitor.VSVisioEditor
                     {
                         // The shape's Visio name is kept before renaming and deleting. RemoveRef
                         // chooses its Behaviour or Knowledge path from this name's prefix.
-                        string NomeSten = JI.Name.ToString();
+                        string NomeSten = JI.Name;
                         JI.Name = "del";
                         JI.Delete();
 
@@ -607,7 +607,7 @@ namespace fenvitor.VSVisioEditor
             prjCs.References.Add(pathAsse);
 
             //The name of the file to add it to the References
-            string NomeDll = Assembly.ManifestModule.Name.ToString();
+            string NomeDll = Assembly.ManifestModule.Name;
             //I remove the extension (for me is useless to put the extension)
             string NomeDllPulito = NomeDll.Replace(".dll", "");
 
@@ -733,7 +733,7 @@ namespace fenvitor.VSVisioEditor
                                 // Links the knowledge to every behaviour reference whose text
                                 // equals the found name. If none matched, Correpsonding stays null
                                 // and no link is made.
-                                if (KnoReff.Name.StartsWith("RefBehaviour") && KnoReff.Characters.Text.ToString() == Correpsonding)
+                                if (KnoReff.Name.StartsWith("RefBehaviour") && KnoReff.Characters.Text == Correpsonding)
                                 {
                                     string masterNameCon = "Dynamic Connector";
                                     master = stencil.Masters.get_Item(masterNameCon);
@@ -1565,7 +1565,7 @@ namespace fenvitor.VSVisioEditor
             //If dynamic connector
             if (volt.Name.StartsWith("Dynamic connector"))
             {
-                l = ((Shape)(sender)).Connects;
+                l = volt.Connects;
                 int nc = l.Count;
 
                 //If two connections modify the code
@@ -2179,8 +2179,8 @@ namespace fenvitor.VSVisioEditor
                             {
 
                                 string jemess = namedCustomProperty.ReadCustomProperty(JI, "NomeOggettoUnivoco", true);
-                                string GetTest = JI.Name.ToString();
-                                string GetFig = volt.Name.ToString();
+                                string GetTest = JI.Name;
+                                string GetFig = volt.Name;
 
                                 if (jemess == nomeFig && GetTest != GetFig)
                                 {

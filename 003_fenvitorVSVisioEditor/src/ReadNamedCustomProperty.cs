@@ -31,7 +31,7 @@ namespace fenvitor.VSVisioEditor
                 {
                     return null;
                 }
-                cell = (Cell)customPropertyShape.CellsU["Prop." + rowNameU];
+                cell = customPropertyShape.CellsU["Prop." + rowNameU];
                 return asResultString ? cell.get_ResultStr(VisUnitCodes.visNoCast) : cell.FormulaU;
             }
             catch (Exception ex)

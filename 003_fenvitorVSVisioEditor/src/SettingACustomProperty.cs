@@ -72,7 +72,7 @@ namespace fenvitor.VSVisioEditor
 
                 // Retrieve a cell object for the custom properties in the shape
                 // specified by the universal name
-                cell = (Cell)customPropertyShape.CellsU["Prop." + rowNameU];
+                cell = customPropertyShape.CellsU["Prop." + rowNameU];
 
                 // Set the formula of the Custom Property
                 cell.FormulaU = universalSyntaxFormula;
@@ -128,7 +128,7 @@ namespace fenvitor.VSVisioEditor
                 {
                     // Retrieve a cell object for the custom properties in the shape
                     // specified by the universal name
-                    cell = (Cell)customPropertyShape.CellsU["Prop." + rowNameU];
+                    cell = customPropertyShape.CellsU["Prop." + rowNameU];
 
                     // visNoCast and the string units write it as a string through StringValueInCell. Any other
                     // unit converts it to a number with the invariant culture, so "2.5" becomes

@@ -97,8 +97,8 @@ namespace fenvitor.VSVisioEditor
 
                 foreach (Connect con in pageConnection)
                 {
-                    string fromShapeName = con.FromSheet.Name.ToString();
-                    string toShapeName = con.ToSheet.Name.ToString();
+                    string fromShapeName = con.FromSheet.Name;
+                    string toShapeName = con.ToSheet.Name;
                     shapeTo = con.ToSheet;
 
                     numberCONN = fromShapeName == lastFrom ? ++numberCONN : 1;
