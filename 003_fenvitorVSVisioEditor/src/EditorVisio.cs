@@ -160,12 +160,10 @@ namespace fenvitor.VSVisioEditor
         {
             // The file is loaded into the control first, because SetUpVisio reads the control's
             // window and document.
-            string projectPath = fileName;
-            VISIOControl.Src = projectPath;
-            Document document = VISIOControl.Document;
+            VISIOControl.Src = fileName;
             // Marking the freshly loaded document as saved keeps the load itself from counting as
             // an unsaved change.
-            document.Saved = true;
+            VISIOControl.Document.Saved = true;
 
             SetUpVisio();
         }
@@ -176,12 +174,10 @@ namespace fenvitor.VSVisioEditor
         /// <param name="fileName"></param>
          public void OnSaveVisio(string fileName)
         {
-            string projectPath = fileName;
             // SaveAs writes to the given path. The document is then marked saved so the editor
             // does not report it as dirty.
-            VISIOControl.Document.SaveAs(projectPath);
-            Document document = VISIOControl.Document;
-            document.Saved = true;
+            VISIOControl.Document.SaveAs(fileName);
+            VISIOControl.Document.Saved = true;
         }
 
         /// <summary>
@@ -921,18 +917,18 @@ namespace fenvitor.VSVisioEditor
                 EnvDTE80.FileCodeModel2 FCM = (EnvDTE80.FileCodeModel2)CSharpProjItem.FileCodeModel;
 
                 //Add using
-                EnvDTE80.CodeImport imports = FCM.AddImport("System", -1, null);
-                imports = FCM.AddImport("System.Collections.Specialized", -1, null);
-                imports = FCM.AddImport("AgentService.Agent", -1, null);
-                imports = FCM.AddImport("AgentService.Agent.Behaviour", -1, null);
-                imports = FCM.AddImport("AgentService.Agent.Knowledge", -1, null);
+                FCM.AddImport("System", -1, null);
+                FCM.AddImport("System.Collections.Specialized", -1, null);
+                FCM.AddImport("AgentService.Agent", -1, null);
+                FCM.AddImport("AgentService.Agent.Behaviour", -1, null);
+                FCM.AddImport("AgentService.Agent.Knowledge", -1, null);
 
                 // Only behaviours get the runtime and platform usings.
                 if(Type == "Behaviour")
                 {
-                    imports = FCM.AddImport("AgentService.Agent.Runtime", -1, null);
-                    imports = FCM.AddImport("AgentService.Platform.MTS", -1, null);
-                    imports = FCM.AddImport("AgentService.Platform.AMS", -1, null);
+                    FCM.AddImport("AgentService.Agent.Runtime", -1, null);
+                    FCM.AddImport("AgentService.Platform.MTS", -1, null);
+                    FCM.AddImport("AgentService.Platform.AMS", -1, null);
                 }
 
 
@@ -1127,21 +1123,18 @@ namespace fenvitor.VSVisioEditor
                     //Tipo del oggetto verso il quale si punta
                     string TipoArrivo = param[4];
 
-                    //Restituisce gli oggetti passati
-                    string Oggetti = TipoArrivo;
-
                     //Verifico se l'oggetto verso cui vado è un knowledge o partendo da knowledge per andare ad ocluir il codice relativo
                     // a behaviour le parti che fanno riferimento a Behaviour
                     if (TipoPartenza == "Knowledge" || TipoArrivo == "Knowledge")
                     {
                         rimozione.RemoveConnection(VISIOControl, TipoPartenza, "Knowledge", NomeLocalePartenza, NomeLocaleArrivo,
-                            Oggetti, "[Knowledge()]", "[AgentKnowledges()]");
+                            TipoArrivo, "[Knowledge()]", "[AgentKnowledges()]");
 
                     }
                     //Altrimenti Behaviour
                     else
                         rimozione.RemoveConnection(VISIOControl, TipoPartenza, "Behaviour", NomeLocalePartenza, NomeLocaleArrivo,
-                                                                Oggetti, "[AgentBehaviours()]", "[AgentKnowledges()]");
+                                                                TipoArrivo, "[AgentBehaviours()]", "[AgentKnowledges()]");
 
 
 
@@ -1184,7 +1177,6 @@ namespace fenvitor.VSVisioEditor
             {
                 //In base alla classe riempio il vettore
                 string NomeLocale = param[1];
-                string TipoReliazione = param[2];
 
                 // The class file is found by the same path convention used elsewhere: the drawing
                 // path with PlatformDiagram\AgentServicePlatformFile.vsd replaced by <name>.cs.
@@ -1222,7 +1214,6 @@ namespace fenvitor.VSVisioEditor
                 //Shape relative to the black reference
                 Shape ConRef = null;
 
-                ReadNamedCustomProperty NamedCustomProperty = new ReadNamedCustomProperty();
                 //Rovisito i vari shap inseriti per ricerare il riferimento aglia gente e trovarlo lo cancello mentre mi salvo
                 //nome large per eliminarlo dle documento, analogamente in particolare che turni
                 foreach (Shape JI in VISIOControl.Window.Application.ActivePage.Shapes)
@@ -1541,8 +1532,7 @@ namespace fenvitor.VSVisioEditor
             for (int i = 0; i < Numero; i++)
             {
 
-                Shape VediJI = Mie[i];
-                VediJI.Delete();
+                Mie[i].Delete();
             }
         }
 
@@ -1560,7 +1550,6 @@ namespace fenvitor.VSVisioEditor
         {
             Shape volt = ((Shape)(sender));
             Connects l;
-            ReadNamedCustomProperty NamedCustomProperty = new ReadNamedCustomProperty();
 
             //If dynamic connector
             if (volt.Name.StartsWith("Dynamic connector"))
@@ -2222,15 +2211,12 @@ namespace fenvitor.VSVisioEditor
         /// <summary>
         /// Method Invoked by the library methods
         /// </summary>
-        /// <param name="type"></param>
+        /// <param name="typeObject"></param>
         /// <param name="corX"></param>
         /// <param name="corY"></param>
      
-        public void onMouseUpEvent(string type, int corX, int corY)
+        public void onMouseUpEvent(string typeObject, int corX, int corY)
         {
-
-            //The type of shape dropped
-            string typeObject = type;
 
             try
             {

@@ -42,13 +42,12 @@ namespace fenvitor.VSVisioEditor
                 {
                     // Shapes with any other name are treated as connectors, and their Connects
                     // give the shapes they are glued to. "Agent.2" is an Agent too.
-                    Shape theObj = obj as Shape;
                     
                     // a shape that is not an Agent, a Behavior or a Knowledge
-                    if (!theObj.Name.StartsWith("Agent") && !theObj.Name.StartsWith("Behaviour") && !theObj.Name.StartsWith("Knowledge"))
+                    if (!obj.Name.StartsWith("Agent") && !obj.Name.StartsWith("Behaviour") && !obj.Name.StartsWith("Knowledge"))
                     {
                         // the Connections rotator for this shape
-                        Connects linkTo = theObj.Connects;
+                        Connects linkTo = obj.Connects;
                         int numOfLinkTo = linkTo.Count;
                         int numOfLinkToCount = 0;
 
