@@ -99,7 +99,7 @@ namespace fenvitor.VSVisioEditor
             System.Drawing.Bitmap bmpAgent = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "agent.bmp"));
             // Gray is the background colour given to GetHbitmap for transparent pixels.
             itemInfo[0].hBmp = bmpAgent.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo[0].dwFlags = 2;
+            itemInfo[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             //      3. And add it to the Toolbox
             dataOleAgent.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfo[0].bstrText));
@@ -115,7 +115,7 @@ namespace fenvitor.VSVisioEditor
 
             System.Drawing.Bitmap bmpBehaviour = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "behaviour.bmp"));
             itemInfo2[0].hBmp = bmpBehaviour.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo2[0].dwFlags = 2;
+            itemInfo2[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             //      3. Finally, add it to the Toolbox
             dataOleBehaviour.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfo2[0].bstrText));
@@ -131,7 +131,7 @@ namespace fenvitor.VSVisioEditor
 
             System.Drawing.Bitmap bmpKnowledge = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "knowledge.bmp"));
             itemInfo3[0].hBmp = bmpKnowledge.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo3[0].dwFlags = 2;
+            itemInfo3[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             //      3. And add it to the Toolbox
             dataOleKnowledge.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfo3[0].bstrText));
@@ -144,7 +144,7 @@ namespace fenvitor.VSVisioEditor
 
             System.Drawing.Bitmap bmpConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "connector.bmp"));
             itemInfo4[0].hBmp = bmpConnector.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo4[0].dwFlags = 2;
+            itemInfo4[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             // Add it to the Toolbox
             dataOleConnector.SetData(typeof(ToolboxItemData), new ToolboxItemData("Dynamic connector"));
@@ -157,7 +157,7 @@ namespace fenvitor.VSVisioEditor
             System.Drawing.Bitmap dllConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "dll.bmp"));
             itemInfo5[0].bstrText = "Import DLL";
             itemInfo5[0].hBmp = dllConnector.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo5[0].dwFlags = 2;
+            itemInfo5[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             // Add it to the Toolbox
             dataOleReflection.SetData(typeof(ToolboxItemData), new ToolboxItemData("Reflection"));
@@ -216,7 +216,7 @@ namespace fenvitor.VSVisioEditor
 
         int IPersistFileFormat.GetCurFile(out string ppszFilename, out uint pnFormatIndex)
         {
-            pnFormatIndex = 0;
+            pnFormatIndex = fileFormat;
             ppszFilename = this.fileName;
             return VSConstants.S_OK;
         }
@@ -472,7 +472,7 @@ namespace fenvitor.VSVisioEditor
         int IVsPersistDocData.SetUntitledDocPath(string pszDocDataPath)
         {
             // Always uses format 0, so InitNew never throws from here.
-            return ((IPersistFileFormat)this).InitNew(0);
+            return ((IPersistFileFormat)this).InitNew(fileFormat);
         }
         #endregion
 
