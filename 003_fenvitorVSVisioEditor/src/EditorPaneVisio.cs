@@ -80,15 +80,15 @@ namespace fenvitor.VSVisioEditor
             dataOleConnector = new OleDataObject();
             dataOleReflection = new OleDataObject();
             
-            IVsToolbox toolbox2 = GetService(typeof(Microsoft.VisualStudio.Shell.Interop.IVsToolbox))
+            IVsToolbox toolbox = GetService(typeof(Microsoft.VisualStudio.Shell.Interop.IVsToolbox))
                                         as IVsToolbox;
             // Clears the whole tab before adding to it, so every pane that initializes leaves
             // exactly these five items instead of duplicates.
-            toolbox2.RemoveTab(CategoryTab);
+            toolbox.RemoveTab(CategoryTab);
             // Define the tasks required to create a toolbox item:
             //      1. Create a bitmap icon to install as the item's icon (and passed back by QueryDataObject)
-            string apath = System.Windows.Forms.Application.StartupPath;
-            System.Drawing.Bitmap toolboxBitmap = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "Agent.bmp"));
+            string startupPath = System.Windows.Forms.Application.StartupPath;
+            System.Drawing.Bitmap toolboxBitmap = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "Agent.bmp"));
             IntPtr hIcon = toolboxBitmap.GetHicon();
 
             //      2. Create the toolbox item info
@@ -96,72 +96,72 @@ namespace fenvitor.VSVisioEditor
             itemInfo[0].bstrText = "Agent";
 
             // The icons folder sits in StartupPath like the bitmap above.
-            System.Drawing.Bitmap bmpAgent = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "agent.bmp"));
+            System.Drawing.Bitmap bmpAgent = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "agent.bmp"));
             // Gray is the background colour given to GetHbitmap for transparent pixels.
             itemInfo[0].hBmp = bmpAgent.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             //      3. And add it to the Toolbox
             dataOleAgent.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfo[0].bstrText));
-            toolbox2.AddItem(dataOleAgent, itemInfo, CategoryTab);
+            toolbox.AddItem(dataOleAgent, itemInfo, CategoryTab);
 
             /*Behaviour*/
-            System.Drawing.Bitmap toolboxBitmap2 = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "Behaviour.bmp"));
+            System.Drawing.Bitmap toolboxBitmap2 = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "Behaviour.bmp"));
             IntPtr hIcon2 = toolboxBitmap2.GetHicon();
 
             //      2. Create the toolbox item info
             TBXITEMINFO[] itemInfo2 = new TBXITEMINFO[1];
             itemInfo2[0].bstrText = "Behaviour";
 
-            System.Drawing.Bitmap bmpBehaviour = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "behaviour.bmp"));
+            System.Drawing.Bitmap bmpBehaviour = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "behaviour.bmp"));
             itemInfo2[0].hBmp = bmpBehaviour.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo2[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             //      3. Finally, add it to the Toolbox
             dataOleBehaviour.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfo2[0].bstrText));
-            toolbox2.AddItem(dataOleBehaviour, itemInfo2, CategoryTab);
+            toolbox.AddItem(dataOleBehaviour, itemInfo2, CategoryTab);
 
             /*Knowledge*/
-            System.Drawing.Bitmap toolboxBitmap3 = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "Knowledge.bmp"));
+            System.Drawing.Bitmap toolboxBitmap3 = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "Knowledge.bmp"));
             IntPtr hIcon3 = toolboxBitmap3.GetHicon();
 
             //      2. Create the toolbox item info
             TBXITEMINFO[] itemInfo3 = new TBXITEMINFO[1];
             itemInfo3[0].bstrText = "Knowledge";
 
-            System.Drawing.Bitmap bmpKnowledge = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "knowledge.bmp"));
+            System.Drawing.Bitmap bmpKnowledge = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "knowledge.bmp"));
             itemInfo3[0].hBmp = bmpKnowledge.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo3[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             //      3. And add it to the Toolbox
             dataOleKnowledge.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfo3[0].bstrText));
-            toolbox2.AddItem(dataOleKnowledge, itemInfo3, CategoryTab);
+            toolbox.AddItem(dataOleKnowledge, itemInfo3, CategoryTab);
 
             /*Dynamic arrow*/
             // Prepare the toolbox item
             TBXITEMINFO[] itemInfo4 = new TBXITEMINFO[1];
             itemInfo4[0].bstrText = "Connector";
 
-            System.Drawing.Bitmap bmpConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "connector.bmp"));
+            System.Drawing.Bitmap bmpConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "connector.bmp"));
             itemInfo4[0].hBmp = bmpConnector.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo4[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             // Add it to the Toolbox
             dataOleConnector.SetData(typeof(ToolboxItemData), new ToolboxItemData("Dynamic connector"));
-            toolbox2.AddItem(dataOleConnector, itemInfo4, CategoryTab);
+            toolbox.AddItem(dataOleConnector, itemInfo4, CategoryTab);
 
             /*Importing a DLL*/
             // Prepare the toolbox item
             TBXITEMINFO[] itemInfo5 = new TBXITEMINFO[1];
 
-            System.Drawing.Bitmap dllConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(apath, "icons", "dll.bmp"));
+            System.Drawing.Bitmap dllConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "dll.bmp"));
             itemInfo5[0].bstrText = "Import DLL";
             itemInfo5[0].hBmp = dllConnector.GetHbitmap(System.Drawing.Color.Gray);
             itemInfo5[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             // Add it to the Toolbox
             dataOleReflection.SetData(typeof(ToolboxItemData), new ToolboxItemData("Reflection"));
-            toolbox2.AddItem(dataOleReflection, itemInfo5, CategoryTab);
+            toolbox.AddItem(dataOleReflection, itemInfo5, CategoryTab);
           
         }
         public override IWin32Window Window

@@ -80,11 +80,11 @@ namespace fenvitor.VSVisioEditor
         private static ArrayList Linked(AxDrawingControl control, string name, string type)
         {
             ArrayList names = new ArrayList();
-            foreach (Shape JI in control.Window.Application.ActivePage.Shapes)
+            foreach (Shape shape in control.Window.Application.ActivePage.Shapes)
             {
-                if (!JI.Name.StartsWith("Dynamic connector"))
+                if (!shape.Name.StartsWith("Dynamic connector"))
                     continue;
-                string[] param = EventSink.Describe(JI);
+                string[] param = EventSink.Describe(shape);
                 if (param[1] == name && param[3] != null && param[4] == type)
                     names.Add(param[3]);
                 if (param[3] == name && param[2] == type)

@@ -129,10 +129,10 @@ namespace fenvitor.VSVisioEditor
         private IContainer components = null;
 
         public SettingNameObject() { InitializeComponent(); }
-        public SettingNameObject(String type, Microsoft.Office.Interop.Visio.Shape objectS, Microsoft.Office.Interop.Visio.Page PageObj)
+        public SettingNameObject(String type, Microsoft.Office.Interop.Visio.Shape shape, Microsoft.Office.Interop.Visio.Page PageObj)
             : this()
         {
-            this.shape = objectS;
+            this.shape = shape;
             this.textBoxTipo.Text = type;
             this.PageOb = PageObj;
         }
@@ -184,17 +184,17 @@ namespace fenvitor.VSVisioEditor
 
                 // Every shape on the page is checked, including the one being named, so
                 // re-entering its current name is rejected as a duplicate.
-                foreach (Microsoft.Office.Interop.Visio.Shape Objects in PageOb.Shapes)
+                foreach (Microsoft.Office.Interop.Visio.Shape pageShape in PageOb.Shapes)
                 {
-                    fenvitor.VSVisioEditor.ReadNamedCustomProperty a = new ReadNamedCustomProperty();
+                    fenvitor.VSVisioEditor.ReadNamedCustomProperty namedCustomProperty = new ReadNamedCustomProperty();
                     // Shapes whose names start with "Dynamic connector" or "Ref" never block a
                     // name.
-                    if (!Objects.Name.StartsWith("Dynamic connector") && !Objects.Name.StartsWith("Ref"))
+                    if (!pageShape.Name.StartsWith("Dynamic connector") && !pageShape.Name.StartsWith("Ref"))
                     {
-                        String s = a.ReadCustomProperty(Objects, "NomeOggettoUnivoco", true);
+                        String objectName = namedCustomProperty.ReadCustomProperty(pageShape, "NomeOggettoUnivoco", true);
                         // The match is exact and case-sensitive, so "Car" and "car" can both
                         // exist.
-                        if (s == this.name)
+                        if (objectName == this.name)
                         {
                             System.Windows.Forms.MessageBox.Show("There is another class with the same name!");
                             // The dialog stays open so the user can enter another name.
@@ -202,8 +202,8 @@ namespace fenvitor.VSVisioEditor
                         }
                     }
                 }
-                SettingACustomProperty b = new SettingACustomProperty();
-                b.SetCustomPropertyValue(this.shape, "NomeOggettoUnivoco", this.name, Microsoft.Office.Interop.Visio.VisUnitCodes.visNUMUnitsTextString);
+                SettingACustomProperty propertySetter = new SettingACustomProperty();
+                propertySetter.SetCustomPropertyValue(this.shape, "NomeOggettoUnivoco", this.name, Microsoft.Office.Interop.Visio.VisUnitCodes.visNUMUnitsTextString);
 
                 // The form closes only after the property has been written.
                 Close();

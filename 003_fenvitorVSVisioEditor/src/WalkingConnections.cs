@@ -38,16 +38,16 @@ namespace fenvitor.VSVisioEditor
             try
             {
                 
-                foreach (Shape obj in pageToWalk.Shapes) // each shape in a page
+                foreach (Shape shape in pageToWalk.Shapes) // each shape in a page
                 {
                     // Shapes with any other name are treated as connectors, and their Connects
                     // give the shapes they are glued to. "Agent.2" is an Agent too.
                     
                     // a shape that is not an Agent, a Behavior or a Knowledge
-                    if (!obj.Name.StartsWith("Agent") && !obj.Name.StartsWith("Behaviour") && !obj.Name.StartsWith("Knowledge"))
+                    if (!shape.Name.StartsWith("Agent") && !shape.Name.StartsWith("Behaviour") && !shape.Name.StartsWith("Knowledge"))
                     {
                         // the Connections rotator for this shape
-                        Connects linkTo = obj.Connects;
+                        Connects linkTo = shape.Connects;
                         int numOfLinkTo = linkTo.Count;
                         int numOfLinkToCount = 0;
 
@@ -79,8 +79,8 @@ namespace fenvitor.VSVisioEditor
                     else
                     {
                         // an Agent, a Behavior or a Knowledge shape
-                        string ONU = rncp.ReadCustomProperty(obj, "NomeOggettoUnivoco", true);
-                        string ShapeType = rncp.ReadCustomProperty(obj, "TypeDescription", true);
+                        string ONU = rncp.ReadCustomProperty(shape, "NomeOggettoUnivoco", true);
+                        string ShapeType = rncp.ReadCustomProperty(shape, "TypeDescription", true);
 
                         MessageBox.Show("Oggetto " + ONU + " di Tipo " + ShapeType);
 
