@@ -274,24 +274,24 @@ namespace fenvitor.VSVisioEditor
             string NomeNuovo = NomeFile.Replace(".cs", "");
             string NomeVecchio = OldName.Replace(".cs", "");
 
-            foreach (Shape JI in VISIOControl.Window.Application.ActivePage.Shapes)
+            foreach (Shape shape in VISIOControl.Window.Application.ActivePage.Shapes)
             {
                 string NomeLocale = null;
 
                 // Connectors and reference shapes have no NomeOggettoUnivoco property, so they are
                 // skipped.
-                if (!JI.Name.StartsWith("Dynamic connector") && !JI.Name.StartsWith("Ref"))
+                if (!shape.Name.StartsWith("Dynamic connector") && !shape.Name.StartsWith("Ref"))
                 {
                     ReadNamedCustomProperty NamedCustomProperty = new ReadNamedCustomProperty();
-                    NomeLocale = NamedCustomProperty.ReadCustomProperty(JI, "NomeOggettoUnivoco", true);
+                    NomeLocale = NamedCustomProperty.ReadCustomProperty(shape, "NomeOggettoUnivoco", true);
 
                     // Every shape carrying the old name is renamed. Both the property and the
                     // visible text are updated, so they stay equal.
                     if (NomeLocale == NomeVecchio)
                     {
                         SettingACustomProperty scp = new SettingACustomProperty();
-                        scp.SetCustomPropertyValue(JI, "NomeOggettoUnivoco", NomeNuovo, VisUnitCodes.visUnitsString);
-                        JI.Characters.Text = NomeNuovo;
+                        scp.SetCustomPropertyValue(shape, "NomeOggettoUnivoco", NomeNuovo, VisUnitCodes.visUnitsString);
+                        shape.Characters.Text = NomeNuovo;
                     }
                 }
             }
@@ -307,22 +307,22 @@ namespace fenvitor.VSVisioEditor
             // Matches the file name without ".cs" against each class shape's NomeOggettoUnivoco.
             string NomeRimosso = NomeFile.Replace(".cs", "");
 
-            foreach (Shape JI in VISIOControl.Window.Application.ActivePage.Shapes)
+            foreach (Shape shape in VISIOControl.Window.Application.ActivePage.Shapes)
             {
                 string NomeLocale = null;
 
-                if (!JI.Name.StartsWith("Dynamic connector") && !JI.Name.StartsWith("Ref"))
+                if (!shape.Name.StartsWith("Dynamic connector") && !shape.Name.StartsWith("Ref"))
                 {
                     ReadNamedCustomProperty NamedCustomProperty = new ReadNamedCustomProperty();
-                    NomeLocale = NamedCustomProperty.ReadCustomProperty(JI, "NomeOggettoUnivoco", true);
+                    NomeLocale = NamedCustomProperty.ReadCustomProperty(shape, "NomeOggettoUnivoco", true);
 
                     if (NomeRimosso == NomeLocale)
                     {
                         // The shape's Visio name is kept before renaming and deleting. RemoveRef
                         // chooses its Behaviour or Knowledge path from this name's prefix.
-                        string NomeSten = JI.Name;
-                        JI.Name = "del";
-                        JI.Delete();
+                        string NomeSten = shape.Name;
+                        shape.Name = "del";
+                        shape.Delete();
 
                         // Runs after the shape is gone. The connectors that pointed at it are left
                         // with a single connection, which is what RemoveRef and RemoveConAppese
@@ -703,7 +703,7 @@ namespace fenvitor.VSVisioEditor
 
                             string[] ListRef = refl.ListRef;
 
-                            string Correpsonding = null;
+                            string Corresponding = null;
 
                             //Determines what is the reference to the Agent Behaviour (cutting the Stun BLACK) and hides the
                             //Shape De word Behaviour
@@ -714,27 +714,27 @@ namespace fenvitor.VSVisioEditor
                                 // several entries contain the knowledge name, the last one wins.
                                 if (ListRef[j].StartsWith("Behaviour") && ListRef[j].Contains(Vettore[i]))
                                 {
-                                    Correpsonding = ListRef[j];
+                                    Corresponding = ListRef[j];
                                     string[] sep1 = { " | " };
-                                    string[] NomeBehaviourRef = Correpsonding.Split(sep1, StringSplitOptions.None);
-                                    Correpsonding = NomeBehaviourRef[1];
+                                    string[] NomeBehaviourRef = Corresponding.Split(sep1, StringSplitOptions.None);
+                                    Corresponding = NomeBehaviourRef[1];
                                 }
                             }
 
                             //loop in which we determine what the Shape refernece of behaviour for it
                             //Creates the connection between the Behaviour and the related Knowledge
 
-                            foreach (Shape KnoReff in VISIOControl.Window.Application.ActivePage.Shapes)
+                            foreach (Shape BehaviourRefShape in VISIOControl.Window.Application.ActivePage.Shapes)
                             {
                                 // Links the knowledge to every behaviour reference whose text
-                                // equals the found name. If none matched, Correpsonding stays null
+                                // equals the found name. If none matched, Corresponding stays null
                                 // and no link is made.
-                                if (KnoReff.Name.StartsWith("RefBehaviour") && KnoReff.Characters.Text == Correpsonding)
+                                if (BehaviourRefShape.Name.StartsWith("RefBehaviour") && BehaviourRefShape.Characters.Text == Corresponding)
                                 {
                                     string masterNameCon = "Dynamic Connector";
                                     master = stencil.Masters.get_Item(masterNameCon);
 
-                                    KnowledgeRef.AutoConnect(KnoReff, VisAutoConnectDir.visAutoConnectDirNone, master);
+                                    KnowledgeRef.AutoConnect(BehaviourRefShape, VisAutoConnectDir.visAutoConnectDirNone, master);
                                 }
                             }
                         }
@@ -838,12 +838,12 @@ namespace fenvitor.VSVisioEditor
             SettingACustomProperty scp = null;
             System.Data.DataTable table = null;
             // The object is taken as a parameter
-            Shape volt = ((Shape)(sender));
+            Shape shape = ((Shape)(sender));
             //Choises need to add
             scp = new SettingACustomProperty();
             // TypeDescription is the value AddClass and the connection logic branch on, so it must
             // be exactly "Agent", "Behaviour" or "Knowledge".
-            scp.SetCustomPropertyValue(volt, "TypeDescription", Type, VisUnitCodes.visUnitsString);
+            scp.SetCustomPropertyValue(shape, "TypeDescription", Type, VisUnitCodes.visUnitsString);
 
             //B choice is to create a vector which will be entered in the respective custom properties
 
@@ -869,7 +869,7 @@ namespace fenvitor.VSVisioEditor
 
 
 
-            scp.SetCustomPropertyValue(volt, "ObjectDescription", row["ObjectDescription"], VisUnitCodes.visUnitsString);
+            scp.SetCustomPropertyValue(shape, "ObjectDescription", row["ObjectDescription"], VisUnitCodes.visUnitsString);
    
         }
 
@@ -881,17 +881,17 @@ namespace fenvitor.VSVisioEditor
         private void AddClass(object sender)
         {
             // Viene preso l'oggetto come parametro
-            Shape volt = ((Shape)(sender));
+            Shape shape = ((Shape)(sender));
             ReadNamedCustomProperty NamedCustomProperty = new ReadNamedCustomProperty();
             //Rinomina della shape
-            string NomeClasse = NamedCustomProperty.ReadCustomProperty(volt, "NomeOggettoUnivoco", true);
+            string NomeClasse = NamedCustomProperty.ReadCustomProperty(shape, "NomeOggettoUnivoco", true);
             // Spaces are removed so the shape name becomes a valid class and file name. "My Agent"
             // becomes "MyAgent" and "MyAgent.cs". The shape text is then set to the stripped name.
             NomeClasse = NomeClasse.Replace(" ", "");
                 
-            string Type = NamedCustomProperty.ReadCustomProperty(volt, "TypeDescription", true);
+            string Type = NamedCustomProperty.ReadCustomProperty(shape, "TypeDescription", true);
             
-            volt.Characters.Text = NomeClasse;
+            shape.Characters.Text = NomeClasse;
 
 
 
@@ -958,7 +958,7 @@ namespace fenvitor.VSVisioEditor
                 EnvDTE.CodeNamespace nsp = FCM.AddNamespace(nomeSence, -1);
 
  
-                EnvDTE80.CodeClass2 MyCLass = ((EnvDTE80.CodeClass2)(nsp.AddClass(NomeClasse, -1, null, null,
+                EnvDTE80.CodeClass2 MyClass = ((EnvDTE80.CodeClass2)(nsp.AddClass(NomeClasse, -1, null, null,
                     EnvDTE.vsCMAccess.vsCMAccessPublic)));
 
 
@@ -980,7 +980,7 @@ namespace fenvitor.VSVisioEditor
 
 
           
-                MyCLass.AddBase(FatherClass, -1);
+                MyClass.AddBase(FatherClass, -1);
 
 
                 //If the object is not a behavior use of the attribute
@@ -989,12 +989,12 @@ namespace fenvitor.VSVisioEditor
                 {
 
                     // Agents and knowledges are marked Serializable. Behaviours are not.
-                    EnvDTE80.CodeAttribute2 Serialized = ((EnvDTE80.CodeAttribute2)(MyCLass.AddAttribute("Serializable", "", 1)));
+                    EnvDTE80.CodeAttribute2 Serialized = ((EnvDTE80.CodeAttribute2)(MyClass.AddAttribute("Serializable", "", 1)));
 
                 }
 
                 //Adding Constructor
-                EnvDTE80.CodeFunction2 con = ((EnvDTE80.CodeFunction2)(MyCLass.AddFunction(NomeClasse, EnvDTE.vsCMFunction.vsCMFunctionConstructor, "", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                EnvDTE80.CodeFunction2 con = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction(NomeClasse, EnvDTE.vsCMFunction.vsCMFunctionConstructor, "", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
                 con.Comment = "Constructor";
 
 
@@ -1030,7 +1030,7 @@ namespace fenvitor.VSVisioEditor
                     con.Comment = "Constructor - TO DO: remember to add the custom parameters for initializing the objects.";
                     //Another type of constructor
 
-                    EnvDTE80.CodeFunction2 con2 = ((EnvDTE80.CodeFunction2)(MyCLass.AddFunction(NomeClasse, EnvDTE.vsCMFunction.vsCMFunctionConstructor, "", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                    EnvDTE80.CodeFunction2 con2 = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction(NomeClasse, EnvDTE.vsCMFunction.vsCMFunctionConstructor, "", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
                     con2.Comment = "Constructs a knowledge with a given name";
                     con2.AddParameter("name", "string", -1);
                     EnvDTE.CodeParameter ElParametro1 = con2.AddParameter("pMode", "PersistenceMode", -1);
@@ -1048,7 +1048,7 @@ namespace fenvitor.VSVisioEditor
                 {
 
 
-                    EnvDTE80.CodeFunction2 Met = ((EnvDTE80.CodeFunction2)(MyCLass.AddFunction("Initiate", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                    EnvDTE80.CodeFunction2 Met = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("Initiate", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
                     Met.Comment = "Initiates the agent knowledges and behaviours.";
                     //Add the parameter to the override of Initiate
                     Met.AddParameter("factoryContent", "AgentService.Agent.Runtime.IFactoryContext", -1);
@@ -1056,11 +1056,11 @@ namespace fenvitor.VSVisioEditor
                     // the base class must declare them virtual or abstract with these signatures.
                     Met.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
                     //Adding the method termination
-                    EnvDTE80.CodeFunction2 Met1 = ((EnvDTE80.CodeFunction2)(MyCLass.AddFunction("Terminate", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                    EnvDTE80.CodeFunction2 Met1 = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("Terminate", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
                     Met1.Comment = "Manages the termination of the agent.";
                     Met1.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
                     //Add the metodo by inheritance of AgentTemplate
-                    EnvDTE80.CodeFunction2 Met2 = ((EnvDTE80.CodeFunction2)(MyCLass.AddFunction("HandleConversation", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                    EnvDTE80.CodeFunction2 Met2 = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("HandleConversation", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
                     Met2.Comment = "Manages an incoming conversation.";
                     Met2.AddParameter("sender", "AgentService.Agent.Runtime.IAgentContext", -1);
                     Met2.AddParameter("args", "AgentService.Platform.MTS.ConversationArgs", -1);
@@ -1080,7 +1080,7 @@ namespace fenvitor.VSVisioEditor
                 {
                 
                     //Adding the body of metodo
-                    EnvDTE80.CodeFunction2 Met = ((EnvDTE80.CodeFunction2)(MyCLass.AddFunction("Body", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                    EnvDTE80.CodeFunction2 Met = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("Body", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
                     Met.Comment = "This Method contains the business code of the behaviour.";
                     Met.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
 
@@ -1216,20 +1216,20 @@ namespace fenvitor.VSVisioEditor
 
                 //Rovisito i vari shap inseriti per ricerare il riferimento aglia gente e trovarlo lo cancello mentre mi salvo
                 //nome large per eliminarlo dle documento, analogamente in particolare che turni
-                foreach (Shape JI in VISIOControl.Window.Application.ActivePage.Shapes)
+                foreach (Shape shape in VISIOControl.Window.Application.ActivePage.Shapes)
                 {
                    
                     // A connector with one end still attached to a reference shape marks that
                     // reference for deletion. If several match, the last found wins.
-                    if (JI.Name.StartsWith("Dynamic connector") && JI.Connects.Count == 1 && JI.Connects.ToSheet.Name.StartsWith("Ref"))
+                    if (shape.Name.StartsWith("Dynamic connector") && shape.Connects.Count == 1 && shape.Connects.ToSheet.Name.StartsWith("Ref"))
                     {
-                        DaCanc1 = JI.Connects.ToSheet;
-                        DaCanc2 = JI;
+                        DaCanc1 = shape.Connects.ToSheet;
+                        DaCanc2 = shape;
                     }
 
-                    if (JI.Name.StartsWith("Dynamic connector") && JI.Connects.Count == 1 && !JI.Connects.ToSheet.Name.StartsWith("Ref"))
+                    if (shape.Name.StartsWith("Dynamic connector") && shape.Connects.Count == 1 && !shape.Connects.ToSheet.Name.StartsWith("Ref"))
                     {
-                        ConRef = JI;
+                        ConRef = shape;
                     }
                 }
 
@@ -1268,22 +1268,22 @@ namespace fenvitor.VSVisioEditor
 
             ReadNamedCustomProperty NamedCustomProperty = new ReadNamedCustomProperty();
 
-            foreach (Shape JI in VISIOControl.Window.Application.ActivePage.Shapes)
+            foreach (Shape connector in VISIOControl.Window.Application.ActivePage.Shapes)
             {
 
                 //I control that Shapes using the dynamic connectors and which contain only one connection which are headed towards who reason
-                if (JI.Name.StartsWith("Dynamic connector") && JI.Connects.Count == 1)
+                if (connector.Name.StartsWith("Dynamic connector") && connector.Connects.Count == 1)
                 {
 
-                    Shape ConJI = null;
-                    Shape FrEn = null;
+                    Shape toSheet = null;
+                    Shape fromSheet = null;
                     int NC = 0;
 
                     //I save the shape connected to Shape to go. In the case of a dynamic connector are considered
                     //Only the start and end (the push back).
-                    foreach (Connect JI1 in JI.Connects)
+                    foreach (Connect connect in connector.Connects)
                     {
-                        ConJI = JI1.ToSheet;
+                        toSheet = connect.ToSheet;
                     }
 
                     string TypeDesEn = null;
@@ -1293,8 +1293,8 @@ namespace fenvitor.VSVisioEditor
 
                     if (nomeSten.StartsWith("Behaviour") || nomeSten.StartsWith("Knowledge"))
                     {
-                        TypeDesEn = NamedCustomProperty.ReadCustomProperty(ConJI, "TypeDescription", true);
-                        NomeOG = NamedCustomProperty.ReadCustomProperty(ConJI, "NomeOggettoUnivoco", true);
+                        TypeDesEn = NamedCustomProperty.ReadCustomProperty(toSheet, "TypeDescription", true);
+                        NomeOG = NamedCustomProperty.ReadCustomProperty(toSheet, "NomeOggettoUnivoco", true);
 
                         //In case the behaviour calls the relevant file
                         if (nomeSten.StartsWith("Behaviour"))
@@ -1328,63 +1328,63 @@ namespace fenvitor.VSVisioEditor
                                 // Counts how many agents the knowledge reached through the removed
                                 // behaviour still hang on to. Each agent still linked to a related
                                 // behaviour adds one.
-                                foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)                            
+                                foreach (Shape link in VISIOControl.Window.Application.ActivePage.Shapes)                            
                                 {
-                                    if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count == 2)
+                                    if (link.Name.StartsWith("Dynamic connector") && link.Connects.Count == 2)
                                     {
 
-                                        NC = JI1.Connects.Count;
+                                        NC = link.Connects.Count;
 
-                                        foreach (Connect JI2 in JI1.Connects)
+                                        foreach (Connect connect in link.Connects)
                                         {
-                                            ConJI = JI2.ToSheet;
-                                            // For a two-ended connector, FrEn becomes the first
-                                            // sheet and ConJI the last.
+                                            toSheet = connect.ToSheet;
+                                            // For a two-ended connector, fromSheet becomes the first
+                                            // sheet and toSheet the last.
                                             NC -= 1;
 
                                             if (NC == 1)
-                                                FrEn = ConJI;
+                                                fromSheet = toSheet;
                                         }
 
-                                        if (!FrEn.Name.StartsWith("Ref") && !ConJI.Name.StartsWith("Ref"))
+                                        if (!fromSheet.Name.StartsWith("Ref") && !toSheet.Name.StartsWith("Ref"))
                                         {
 
-                                            if ((NamedCustomProperty.ReadCustomProperty(FrEn, "TypeDescription", true) == "Behaviour" && NamedCustomProperty.ReadCustomProperty(ConJI, "NomeOggettoUnivoco", true) == NomeOG) ||
-                                              (NamedCustomProperty.ReadCustomProperty(ConJI, "TypeDescription", true) == "Behaviour" && NamedCustomProperty.ReadCustomProperty(FrEn, "NomeOggettoUnivoco", true) == NomeOG))
+                                            if ((NamedCustomProperty.ReadCustomProperty(fromSheet, "TypeDescription", true) == "Behaviour" && NamedCustomProperty.ReadCustomProperty(toSheet, "NomeOggettoUnivoco", true) == NomeOG) ||
+                                              (NamedCustomProperty.ReadCustomProperty(toSheet, "TypeDescription", true) == "Behaviour" && NamedCustomProperty.ReadCustomProperty(fromSheet, "NomeOggettoUnivoco", true) == NomeOG))
                                             {
 
 
                                                 string NomeEliminare = null;
 
 
-                                                if (NamedCustomProperty.ReadCustomProperty(FrEn, "TypeDescription", true) == "Behaviour")
-                                                    NomeEliminare = NamedCustomProperty.ReadCustomProperty(FrEn, "NomeOggettoUnivoco", true);
+                                                if (NamedCustomProperty.ReadCustomProperty(fromSheet, "TypeDescription", true) == "Behaviour")
+                                                    NomeEliminare = NamedCustomProperty.ReadCustomProperty(fromSheet, "NomeOggettoUnivoco", true);
 
                                                 else
-                                                    NomeEliminare = NamedCustomProperty.ReadCustomProperty(ConJI, "NomeOggettoUnivoco", true);
+                                                    NomeEliminare = NamedCustomProperty.ReadCustomProperty(toSheet, "NomeOggettoUnivoco", true);
 
                                                 //Ciclo in cui controllo se c'e' ne altro behaviour de connesso specifica credo a tale agente
                                                 //Se ne conto non bisogna andare ad eliminare il codice
 
-                                                foreach (Shape JI2 in VISIOControl.Window.Application.ActivePage.Shapes)
+                                                foreach (Shape otherLink in VISIOControl.Window.Application.ActivePage.Shapes)
                                                 {
-                                                    NC = JI2.Connects.Count;
+                                                    NC = otherLink.Connects.Count;
 
                                                     if (NC == 2)
                                                     {
-                                                        foreach (Connect JI3 in JI2.Connects)
+                                                        foreach (Connect connect in otherLink.Connects)
                                                         {
-                                                            ConJI = JI3.ToSheet;
+                                                            toSheet = connect.ToSheet;
                                                             NC -= 1;
 
                                                             if (NC == 1)
-                                                                FrEn = ConJI;
+                                                                fromSheet = toSheet;
                                                         }
 
-                                                        if (!FrEn.Name.StartsWith("Ref") && !ConJI.Name.StartsWith("Ref"))
+                                                        if (!fromSheet.Name.StartsWith("Ref") && !toSheet.Name.StartsWith("Ref"))
                                                         {
-                                                            if ((NamedCustomProperty.ReadCustomProperty(FrEn, "TypeDescription", true) == "Agent" && NamedCustomProperty.ReadCustomProperty(ConJI, "NomeOggettoUnivoco", true) == NomeEliminare) ||
-                                                              (NamedCustomProperty.ReadCustomProperty(ConJI, "TypeDescription", true) == "Agent" && NamedCustomProperty.ReadCustomProperty(FrEn, "NomeOggettoUnivoco", true) == NomeEliminare))
+                                                            if ((NamedCustomProperty.ReadCustomProperty(fromSheet, "TypeDescription", true) == "Agent" && NamedCustomProperty.ReadCustomProperty(toSheet, "NomeOggettoUnivoco", true) == NomeEliminare) ||
+                                                              (NamedCustomProperty.ReadCustomProperty(toSheet, "TypeDescription", true) == "Agent" && NamedCustomProperty.ReadCustomProperty(fromSheet, "NomeOggettoUnivoco", true) == NomeEliminare))
                                                                 VediBeh += 1;
                                                         }
                                                     }
@@ -1401,16 +1401,16 @@ namespace fenvitor.VSVisioEditor
                                 // AgentKnowledges attribute of every agent on the page.
                                 if (VediBeh == 0)
                                 {
-                                    foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)                            
+                                    foreach (Shape pageShape in VISIOControl.Window.Application.ActivePage.Shapes)                            
                                     {
 
-                                        if (!JI1.Name.StartsWith("Ref"))
+                                        if (!pageShape.Name.StartsWith("Ref"))
                                         {
-                                            if (JI1.Name.StartsWith("Dynamic connector") == false && NamedCustomProperty.ReadCustomProperty(JI1, "TypeDescription", true) == "Agent")
+                                            if (pageShape.Name.StartsWith("Dynamic connector") == false && NamedCustomProperty.ReadCustomProperty(pageShape, "TypeDescription", true) == "Agent")
                                             {
 
                                                 //Calling the code
-                                                PathDocumento = VISIOControl.Src.Replace("\\PlatformDiagram\\AgentServicePlatformFile.vsd", "\\" + NamedCustomProperty.ReadCustomProperty(JI1, "NomeOggettoUnivoco", true) + ".cs");
+                                                PathDocumento = VISIOControl.Src.Replace("\\PlatformDiagram\\AgentServicePlatformFile.vsd", "\\" + NamedCustomProperty.ReadCustomProperty(pageShape, "NomeOggettoUnivoco", true) + ".cs");
                                                 PI = sol.FindProjectItem(PathDocumento);
 
                                                 //Chgetdese is open close
@@ -1442,38 +1442,38 @@ namespace fenvitor.VSVisioEditor
                             rimozione.ModifyObject(PI, NoMe, "[Knowledge()]");
 
 
-                            foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)
+                            foreach (Shape link in VISIOControl.Window.Application.ActivePage.Shapes)
                             {
-                                if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count == 2)
+                                if (link.Name.StartsWith("Dynamic connector") && link.Connects.Count == 2)
                                 {
 
-                                    NC = JI1.Connects.Count;
+                                    NC = link.Connects.Count;
 
-                                    foreach (Connect JI2 in JI1.Connects)
+                                    foreach (Connect connect in link.Connects)
                                     {
-                                        ConJI = JI2.ToSheet;
+                                        toSheet = connect.ToSheet;
                                         NC -= 1;
 
                                         if (NC == 1)
-                                            FrEn = ConJI;
+                                            fromSheet = toSheet;
                                     }
 
-                                    if (!FrEn.Name.StartsWith("Ref") && !ConJI.Name.StartsWith("Ref"))
+                                    if (!fromSheet.Name.StartsWith("Ref") && !toSheet.Name.StartsWith("Ref"))
                                     {
 
-                                        if ((NamedCustomProperty.ReadCustomProperty(FrEn, "TypeDescription", true) == "Agent" && NamedCustomProperty.ReadCustomProperty(ConJI, "NomeOggettoUnivoco", true) == NomeOG) ||
-                                          (NamedCustomProperty.ReadCustomProperty(ConJI, "TypeDescription", true) == "Agent" && NamedCustomProperty.ReadCustomProperty(FrEn, "NomeOggettoUnivoco", true) == NomeOG))
+                                        if ((NamedCustomProperty.ReadCustomProperty(fromSheet, "TypeDescription", true) == "Agent" && NamedCustomProperty.ReadCustomProperty(toSheet, "NomeOggettoUnivoco", true) == NomeOG) ||
+                                          (NamedCustomProperty.ReadCustomProperty(toSheet, "TypeDescription", true) == "Agent" && NamedCustomProperty.ReadCustomProperty(fromSheet, "NomeOggettoUnivoco", true) == NomeOG))
                                         {
 
 
                                             string NomeEliminare = null;
                                         
 
-                                            if (NamedCustomProperty.ReadCustomProperty(FrEn, "TypeDescription", true) == "Agent")
-                                                NomeEliminare = NamedCustomProperty.ReadCustomProperty(FrEn, "NomeOggettoUnivoco", true);
+                                            if (NamedCustomProperty.ReadCustomProperty(fromSheet, "TypeDescription", true) == "Agent")
+                                                NomeEliminare = NamedCustomProperty.ReadCustomProperty(fromSheet, "NomeOggettoUnivoco", true);
 
                                             else
-                                                NomeEliminare = NamedCustomProperty.ReadCustomProperty(ConJI, "NomeOggettoUnivoco", true);
+                                                NomeEliminare = NamedCustomProperty.ReadCustomProperty(toSheet, "NomeOggettoUnivoco", true);
 
                                             PathDocumento = VISIOControl.Src.Replace("\\PlatformDiagram\\AgentServicePlatformFile.vsd", "\\" + NomeEliminare + ".cs");
                                             PI = sol.FindProjectItem(PathDocumento);
@@ -1507,9 +1507,9 @@ namespace fenvitor.VSVisioEditor
             int Numero = 0;
 
             //First I count more shapes with dynamic connections having a single connection
-            foreach (Shape JI in VISIOControl.Window.Application.ActivePage.Shapes)
+            foreach (Shape shape in VISIOControl.Window.Application.ActivePage.Shapes)
             {
-                if (JI.Name.StartsWith("Dynamic connector") && JI.Connects.Count == 1)
+                if (shape.Name.StartsWith("Dynamic connector") && shape.Connects.Count == 1)
                     Numero += 1;
 
             }
@@ -1518,11 +1518,11 @@ namespace fenvitor.VSVisioEditor
             int Con = 0;
 
             //In this loop we take the connections and saves all the shape
-            foreach (Shape JI in VISIOControl.Window.Application.ActivePage.Shapes)
+            foreach (Shape shape in VISIOControl.Window.Application.ActivePage.Shapes)
             {
-                if (JI.Name.StartsWith("Dynamic connector") && JI.Connects.Count == 1)
+                if (shape.Name.StartsWith("Dynamic connector") && shape.Connects.Count == 1)
                 {
-                    Mie[Con] = JI;
+                    Mie[Con] = shape;
                     Con += 1;
                 }
 
@@ -1548,13 +1548,13 @@ namespace fenvitor.VSVisioEditor
         /// <param name="e"></param>
          private void OnShapeConnectedInformation(object sender, System.EventArgs e)
         {
-            Shape volt = ((Shape)(sender));
+            Shape shape = ((Shape)(sender));
             Connects l;
 
             //If dynamic connector
-            if (volt.Name.StartsWith("Dynamic connector"))
+            if (shape.Name.StartsWith("Dynamic connector"))
             {
-                l = volt.Connects;
+                l = shape.Connects;
                 int nc = l.Count;
 
                 //If two connections modify the code
@@ -1904,12 +1904,12 @@ namespace fenvitor.VSVisioEditor
 
                         //Loop in which we add to all connected directly to agent through dynamics but connected to Behaviour
                         //Or Knowledge directly connected to behaviour
-                        foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)
+                        foreach (Shape link in VISIOControl.Window.Application.ActivePage.Shapes)
                         {
-                            if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count == 2)
+                            if (link.Name.StartsWith("Dynamic connector") && link.Connects.Count == 2)
                             {
                                 Connects ConFrom1;
-                                ConFrom1 = JI1.Connects;
+                                ConFrom1 = link.Connects;
                                 NC = ConFrom1.Count;
 
                                 foreach (Connect ConTo1 in ConFrom1)
@@ -2024,12 +2024,12 @@ namespace fenvitor.VSVisioEditor
                             }
                         }
 
-                        foreach (Shape JI1 in VISIOControl.Window.Application.ActivePage.Shapes)
+                        foreach (Shape link in VISIOControl.Window.Application.ActivePage.Shapes)
                         {
-                            if (JI1.Name.StartsWith("Dynamic connector") && JI1.Connects.Count == 2)
+                            if (link.Name.StartsWith("Dynamic connector") && link.Connects.Count == 2)
                             {
                                 Connects ConFrom1;
-                                ConFrom1 = JI1.Connects;
+                                ConFrom1 = link.Connects;
                                 NC = ConFrom1.Count;
 
                                 foreach (Connect ConTo1 in ConFrom1)
@@ -2127,21 +2127,21 @@ namespace fenvitor.VSVisioEditor
         /// <param name="e"></param>
          private void onAddObjectInfo(object sender, System.EventArgs e)
         {
-            Shape volt = (Shape)sender;
+            Shape shape = (Shape)sender;
 
             ReadNamedCustomProperty namedCustomProperty = new ReadNamedCustomProperty();
 
 
 
             //If the connection is not for Reference
-            if (volt.Name.StartsWith("Ref") == false)
+            if (shape.Name.StartsWith("Ref") == false)
             {
 
                 //If the object is directly connected
-                if (volt.Name.StartsWith("Dynamic connector") == true)
+                if (shape.Name.StartsWith("Dynamic connector") == true)
                 {
                     Connects ConFrom;
-                    ConFrom = volt.Connects;
+                    ConFrom = shape.Connects;
                     int NC = ConFrom.Count;
 
                     //Check for flaws in the link
@@ -2153,7 +2153,7 @@ namespace fenvitor.VSVisioEditor
                 {
                     //If I do not get the details of the shape off on the XML modify the value where I have made the
                     //Previous import
-                    string nomeFig = namedCustomProperty.ReadCustomProperty(volt, "NomeOggettoUnivoco", true);
+                    string nomeFig = namedCustomProperty.ReadCustomProperty(shape, "NomeOggettoUnivoco", true);
 
 
                     bool verTru = true;
@@ -2162,22 +2162,22 @@ namespace fenvitor.VSVisioEditor
                     if (nomeFig != null)
                     {
                         //Control loop that verifies that I do not find two identical agents
-                        foreach (Shape JI in VISIOControl.Window.Application.ActivePage.Shapes)
+                        foreach (Shape pageShape in VISIOControl.Window.Application.ActivePage.Shapes)
                         {
-                            if (JI.Name.StartsWith("Dynamic connector") == false)
+                            if (pageShape.Name.StartsWith("Dynamic connector") == false)
                             {
 
-                                string jemess = namedCustomProperty.ReadCustomProperty(JI, "NomeOggettoUnivoco", true);
-                                string GetTest = JI.Name;
-                                string GetFig = volt.Name;
+                                string otherName = namedCustomProperty.ReadCustomProperty(pageShape, "NomeOggettoUnivoco", true);
+                                string pageShapeName = pageShape.Name;
+                                string shapeName = shape.Name;
 
-                                if (jemess == nomeFig && GetTest != GetFig)
+                                if (otherName == nomeFig && pageShapeName != shapeName)
                                 {
                                     MessageBox.Show("There is another class with the same name!");
 
                                     //Elimination of the dummy object
-                                    volt.Name = "del";
-                                    volt.Delete();
+                                    shape.Name = "del";
+                                    shape.Delete();
                                     // Clearing the flag keeps AddClass from running on the deleted
                                     // duplicate, which the loop no longer reads.
                                     verTru = false;
@@ -2193,7 +2193,7 @@ namespace fenvitor.VSVisioEditor
                            
 
                             //Adding the class After we have given the correct name
-                            AddClass(volt);
+                            AddClass(shape);
 
                             //Saving file
                             VISIOControl.Document.SaveAs(VISIOControl.Src);
