@@ -514,9 +514,9 @@ namespace fenvitor.VSVisioEditor
                         AddCusProp.AddCustomProperty(droppedMasterInstance, "TypeDescription", "TypeDescription", "Tipo", VisCellVals.visPropTypeString, "@", "", true, false, "");
                         AddCusProp.AddCustomProperty(droppedMasterInstance, "ObjectDescription", "ObjectDescription", "Info", VisCellVals.visPropTypeString, "@", "", true, false, "");
 
-                        SettingNameObject Name = new SettingNameObject(masterName, droppedMasterInstance, currentpage);
+                        SettingNameObject nameDialog = new SettingNameObject(masterName, droppedMasterInstance, currentpage);
                         // Modal. The property read below decides whether the drop is kept.
-                        Name.ShowDialog();
+                        nameDialog.ShowDialog();
 
                       
                         //Checking if the dialog OK button was pressed 
@@ -1256,7 +1256,7 @@ namespace fenvitor.VSVisioEditor
         /// Remove the references to the diagram file
         /// </summary>
         /// <param name="nomeSten"></param>
-         private void RemoveRef(string nomeSten, string NoMe)
+         private void RemoveRef(string nomeSten, string nomeLocale)
         {
             RemoveObject rimozione = new RemoveObject();
             string PathDocumento = null;
@@ -1313,7 +1313,7 @@ namespace fenvitor.VSVisioEditor
 
                                 //I call the code
 
-                                rimozione.ModifyObject(PI, NoMe, "[AgentBehaviours()]");
+                                rimozione.ModifyObject(PI, nomeLocale, "[AgentBehaviours()]");
 
 
                             }
@@ -1439,7 +1439,7 @@ namespace fenvitor.VSVisioEditor
 
                             // The deleted class is removed from the knowledge's Knowledge
                             // attribute. Agents linked to that knowledge are then updated as well.
-                            rimozione.ModifyObject(PI, NoMe, "[Knowledge()]");
+                            rimozione.ModifyObject(PI, nomeLocale, "[Knowledge()]");
 
 
                             foreach (Shape link in VISIOControl.Window.Application.ActivePage.Shapes)
@@ -1482,7 +1482,7 @@ namespace fenvitor.VSVisioEditor
                                                 PI.Open(EnvDTE.Constants.vsViewKindTextView);
 
                                             //Calling the code
-                                            rimozione.ModifyObject(PI, NoMe, "[AgentKnowledges()]");
+                                            rimozione.ModifyObject(PI, nomeLocale, "[AgentKnowledges()]");
 
 
                                         }
@@ -1549,13 +1549,13 @@ namespace fenvitor.VSVisioEditor
          private void OnShapeConnectedInformation(object sender, System.EventArgs e)
         {
             Shape shape = ((Shape)(sender));
-            Connects l;
+            Connects connects;
 
             //If dynamic connector
             if (shape.Name.StartsWith("Dynamic connector"))
             {
-                l = shape.Connects;
-                int nc = l.Count;
+                connects = shape.Connects;
+                int nc = connects.Count;
 
                 //If two connections modify the code
                 if (nc == 2)
@@ -2256,8 +2256,8 @@ namespace fenvitor.VSVisioEditor
                     AddCusProp.AddCustomProperty(droppedMasterInstance, "ObjectDescription", "ObjectDescription", "Info", VisCellVals.visPropTypeString, "@", "", true, false, "");
                     AddCusProp.AddCustomProperty(droppedMasterInstance, "Code", "Code", "Codice C#", VisCellVals.visPropTypeString, "@", "", true, false, "");
 
-                    SettingNameObject Name = new SettingNameObject(typeObject, droppedMasterInstance, currentpage);
-                    Name.ShowDialog();
+                    SettingNameObject nameDialog = new SettingNameObject(typeObject, droppedMasterInstance, currentpage);
+                    nameDialog.ShowDialog();
 
                     // The property still holds its row name when the dialog was cancelled
                     ReadNamedCustomProperty NamedCustomProperty = new ReadNamedCustomProperty();
