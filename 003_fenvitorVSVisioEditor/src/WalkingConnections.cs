@@ -48,7 +48,6 @@ namespace fenvitor.VSVisioEditor
                     {
                         // the Connections rotator for this shape
                         Connects linkTo = shape.Connects;
-                        int numOfLinkTo = linkTo.Count;
                         int numOfLinkToCount = 0;
 
                         // each connect rope ends to wrong shapes
@@ -58,8 +57,7 @@ namespace fenvitor.VSVisioEditor
 
                             // The first connect of each pair gives shapeFrom, the second closes
                             // the pair; an odd last connect closes none.
-                            numOfLinkTo = --numOfLinkTo; // reduce the links to count by one 
-                            numOfLinkToCount = ++numOfLinkToCount; // increase the shapeTo / shapeFrom count by one
+                            ++numOfLinkToCount; // increase the shapeTo / shapeFrom count by one
 
                             if (numOfLinkToCount == 1)
                                 shapeFrom = shapeTo;
@@ -97,7 +95,6 @@ namespace fenvitor.VSVisioEditor
                 foreach (Connect con in pageConnection)
                 {
                     string fromShapeName = con.FromSheet.Name;
-                    string toShapeName = con.ToSheet.Name;
                     shapeTo = con.ToSheet;
 
                     numberCONN = fromShapeName == lastFrom ? ++numberCONN : 1;
