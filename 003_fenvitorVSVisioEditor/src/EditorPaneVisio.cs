@@ -106,62 +106,62 @@ namespace fenvitor.VSVisioEditor
             toolbox.AddItem(dataOleAgent, itemInfo, CategoryTab);
 
             /*Behaviour*/
-            System.Drawing.Bitmap toolboxBitmap2 = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "Behaviour.bmp"));
-            IntPtr hIcon2 = toolboxBitmap2.GetHicon();
+            System.Drawing.Bitmap toolboxBitmapBehaviour = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "Behaviour.bmp"));
+            IntPtr hIconBehaviour = toolboxBitmapBehaviour.GetHicon();
 
             //      2. Create the toolbox item info
-            TBXITEMINFO[] itemInfo2 = new TBXITEMINFO[1];
-            itemInfo2[0].bstrText = "Behaviour";
+            TBXITEMINFO[] itemInfoBehaviour = new TBXITEMINFO[1];
+            itemInfoBehaviour[0].bstrText = "Behaviour";
 
             System.Drawing.Bitmap bmpBehaviour = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "behaviour.bmp"));
-            itemInfo2[0].hBmp = bmpBehaviour.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo2[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
+            itemInfoBehaviour[0].hBmp = bmpBehaviour.GetHbitmap(System.Drawing.Color.Gray);
+            itemInfoBehaviour[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             //      3. Finally, add it to the Toolbox
-            dataOleBehaviour.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfo2[0].bstrText));
-            toolbox.AddItem(dataOleBehaviour, itemInfo2, CategoryTab);
+            dataOleBehaviour.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfoBehaviour[0].bstrText));
+            toolbox.AddItem(dataOleBehaviour, itemInfoBehaviour, CategoryTab);
 
             /*Knowledge*/
-            System.Drawing.Bitmap toolboxBitmap3 = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "Knowledge.bmp"));
-            IntPtr hIcon3 = toolboxBitmap3.GetHicon();
+            System.Drawing.Bitmap toolboxBitmapKnowledge = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "Knowledge.bmp"));
+            IntPtr hIconKnowledge = toolboxBitmapKnowledge.GetHicon();
 
             //      2. Create the toolbox item info
-            TBXITEMINFO[] itemInfo3 = new TBXITEMINFO[1];
-            itemInfo3[0].bstrText = "Knowledge";
+            TBXITEMINFO[] itemInfoKnowledge = new TBXITEMINFO[1];
+            itemInfoKnowledge[0].bstrText = "Knowledge";
 
             System.Drawing.Bitmap bmpKnowledge = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "knowledge.bmp"));
-            itemInfo3[0].hBmp = bmpKnowledge.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo3[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
+            itemInfoKnowledge[0].hBmp = bmpKnowledge.GetHbitmap(System.Drawing.Color.Gray);
+            itemInfoKnowledge[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             //      3. And add it to the Toolbox
-            dataOleKnowledge.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfo3[0].bstrText));
-            toolbox.AddItem(dataOleKnowledge, itemInfo3, CategoryTab);
+            dataOleKnowledge.SetData(typeof(ToolboxItemData), new ToolboxItemData(itemInfoKnowledge[0].bstrText));
+            toolbox.AddItem(dataOleKnowledge, itemInfoKnowledge, CategoryTab);
 
             /*Dynamic arrow*/
             // Prepare the toolbox item
-            TBXITEMINFO[] itemInfo4 = new TBXITEMINFO[1];
-            itemInfo4[0].bstrText = "Connector";
+            TBXITEMINFO[] itemInfoConnector = new TBXITEMINFO[1];
+            itemInfoConnector[0].bstrText = "Connector";
 
             System.Drawing.Bitmap bmpConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "connector.bmp"));
-            itemInfo4[0].hBmp = bmpConnector.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo4[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
+            itemInfoConnector[0].hBmp = bmpConnector.GetHbitmap(System.Drawing.Color.Gray);
+            itemInfoConnector[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             // Add it to the Toolbox
             dataOleConnector.SetData(typeof(ToolboxItemData), new ToolboxItemData("Dynamic connector"));
-            toolbox.AddItem(dataOleConnector, itemInfo4, CategoryTab);
+            toolbox.AddItem(dataOleConnector, itemInfoConnector, CategoryTab);
 
             /*Importing a DLL*/
             // Prepare the toolbox item
-            TBXITEMINFO[] itemInfo5 = new TBXITEMINFO[1];
+            TBXITEMINFO[] itemInfoDll = new TBXITEMINFO[1];
 
-            System.Drawing.Bitmap dllConnector = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "dll.bmp"));
-            itemInfo5[0].bstrText = "Import DLL";
-            itemInfo5[0].hBmp = dllConnector.GetHbitmap(System.Drawing.Color.Gray);
-            itemInfo5[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
+            System.Drawing.Bitmap bmpDll = new System.Drawing.Bitmap(System.IO.Path.Combine(startupPath, "icons", "dll.bmp"));
+            itemInfoDll[0].bstrText = "Import DLL";
+            itemInfoDll[0].hBmp = bmpDll.GetHbitmap(System.Drawing.Color.Gray);
+            itemInfoDll[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
 
             // Add it to the Toolbox
             dataOleReflection.SetData(typeof(ToolboxItemData), new ToolboxItemData("Reflection"));
-            toolbox.AddItem(dataOleReflection, itemInfo5, CategoryTab);
+            toolbox.AddItem(dataOleReflection, itemInfoDll, CategoryTab);
           
         }
         public override IWin32Window Window
