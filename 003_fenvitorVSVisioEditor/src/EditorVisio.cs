@@ -1048,24 +1048,24 @@ namespace fenvitor.VSVisioEditor
                 {
 
 
-                    EnvDTE80.CodeFunction2 Met = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("Initiate", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
-                    Met.Comment = "Initiates the agent knowledges and behaviours.";
+                    EnvDTE80.CodeFunction2 MetInitiate = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("Initiate", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                    MetInitiate.Comment = "Initiates the agent knowledges and behaviours.";
                     //Add the parameter to the override of Initiate
-                    Met.AddParameter("factoryContent", "AgentService.Agent.Runtime.IFactoryContext", -1);
+                    MetInitiate.AddParameter("factoryContent", "AgentService.Agent.Runtime.IFactoryContext", -1);
                     // Initiate, Terminate and HandleConversation are generated as overrides, so
                     // the base class must declare them virtual or abstract with these signatures.
-                    Met.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
+                    MetInitiate.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
                     //Adding the method termination
-                    EnvDTE80.CodeFunction2 Met1 = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("Terminate", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
-                    Met1.Comment = "Manages the termination of the agent.";
-                    Met1.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
+                    EnvDTE80.CodeFunction2 MetTerminate = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("Terminate", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                    MetTerminate.Comment = "Manages the termination of the agent.";
+                    MetTerminate.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
                     //Add the metodo by inheritance of AgentTemplate
-                    EnvDTE80.CodeFunction2 Met2 = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("HandleConversation", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
-                    Met2.Comment = "Manages an incoming conversation.";
-                    Met2.AddParameter("sender", "AgentService.Agent.Runtime.IAgentContext", -1);
-                    Met2.AddParameter("args", "AgentService.Platform.MTS.ConversationArgs", -1);
-                    Met2.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
-                    EnvDTE80.EditPoint2 metodF = ((EnvDTE80.EditPoint2)(Met2.GetStartPoint(EnvDTE.vsCMPart.vsCMPartBody).CreateEditPoint()));
+                    EnvDTE80.CodeFunction2 MetHandleConversation = ((EnvDTE80.CodeFunction2)(MyClass.AddFunction("HandleConversation", EnvDTE.vsCMFunction.vsCMFunctionFunction, "void", -1, EnvDTE.vsCMAccess.vsCMAccessPublic, null)));
+                    MetHandleConversation.Comment = "Manages an incoming conversation.";
+                    MetHandleConversation.AddParameter("sender", "AgentService.Agent.Runtime.IAgentContext", -1);
+                    MetHandleConversation.AddParameter("args", "AgentService.Platform.MTS.ConversationArgs", -1);
+                    MetHandleConversation.OverrideKind = EnvDTE80.vsCMOverrideKind.vsCMOverrideKindOverride;
+                    EnvDTE80.EditPoint2 metodF = ((EnvDTE80.EditPoint2)(MetHandleConversation.GetStartPoint(EnvDTE.vsCMPart.vsCMPartBody).CreateEditPoint()));
                     // The body gets a call to the base handler so the default handling still runs.
                     metodF.Indent(null, 3);
                     metodF.Insert("base.HandleConversation(sender, args);");
